@@ -1,0 +1,8 @@
+namespace Quest.Schema.Common.Base
+{
+    public interface IObjectWithIndex<TIndex>
+    {
+        TIndex Index { get; }
+       
+    }
+}

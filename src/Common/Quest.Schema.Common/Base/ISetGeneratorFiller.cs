@@ -1,0 +1,7 @@
+namespace Quest.Schema.Common.Base
+{
+    public interface ISetGeneratorFiller<TIndex, TSetter>
+    {
+        TSetter GetSetter(TIndex index);
+    }
+}

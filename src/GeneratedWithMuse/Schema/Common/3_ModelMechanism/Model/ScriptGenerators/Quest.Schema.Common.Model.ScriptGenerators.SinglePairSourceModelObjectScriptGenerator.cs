@@ -1,0 +1,13 @@
+using Quest.Schema.Common.Interfaces;
+using Quest.Schema.Common.Interfaces.Model.Pair;
+using Quest.Schema.Common.Interfaces.Model.Pair.Single;
+
+namespace Quest.Schema.Common.Model.ScriptGenerators {
+    public sealed class SinglePairSourceModelObjectScriptGenerator : PairModelObjectScriptGeneratorBase {
+        public SinglePairSourceModelObjectScriptGenerator(ISinglePairModel model, Divisor divisor) : base(model, divisor){}
+
+        protected override IPropertyHolder GetHolder(IPairModelObject pairObj) {
+            return pairObj.Source;
+        }
+    }
+}
