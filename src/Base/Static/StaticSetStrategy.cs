@@ -1,5 +1,3 @@
-using Quest.Shared.Dictionary;
-
 namespace Quest.Schema.Common.Base.Static
 {
 	/// <summary>

@@ -5,7 +5,6 @@ using System.Linq;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.Base;
 using Quest.Schema.Common.Interfaces.Declarations;
-using Quest.Schema.Common.Interfaces.Objects;
 using Quest.Shared.Memorizing;
 using Quest.Shared.Reflection;
 
@@ -13,7 +12,7 @@ namespace Quest.Schema.Common.Base
 {
     [DebuggerTypeProxy(typeof(SetGeneratorBase<,,,,,>.DebugView))]
     [DebuggerDisplay("Common objects count:{m_commonMainTypes.Count}")]
-    public abstract class SetGeneratorBase<TDvsr, TSet, TIndex, TCommonObject, TObject, TContext> : ISetGenerator<TDvsr, TIndex, TObject>, ICommonObjectContainer<TDvsr, TIndex>
+    public abstract class SetGeneratorBase<TDvsr, TSet, TIndex, TCommonObject, TObject, TContext> : ISetGenerator<TDvsr, TIndex, TObject>, ICommonObjectContainer<TDvsr, TIndex>, ISetGenerator
         where TDvsr : Divisor
         where TSet : Set<TIndex, TObject>, new()
         where TCommonObject : CommonObjectBase<TDvsr, TIndex, TObject, TContext>, new()
@@ -108,6 +107,11 @@ namespace Quest.Schema.Common.Base
         ISet<TIndex, TObject> ISetGenerator<TDvsr, TIndex, TObject>.GetSet(TDvsr divisor)
         {
             return (ISet<TIndex, TObject>)GetSet(divisor);
+        }
+
+        ISet ISetGenerator.GetSet(Divisor divisor)
+        {
+            return GetSet((TDvsr)divisor);
         }
 
         private TSet GenerateNew(TDvsr divisor)

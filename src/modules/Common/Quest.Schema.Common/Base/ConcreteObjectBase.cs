@@ -1,9 +1,6 @@
 using System;
 using System.Diagnostics;
-using Quest.Schema.Common.Diagnostics;
 using Quest.Schema.Common.Interfaces;
-using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.SybaseSA.Interfaces.Types;
 
 namespace Quest.Schema.Common.Base
 {
