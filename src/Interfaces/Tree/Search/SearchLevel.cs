@@ -17,6 +17,14 @@ namespace Quest.Schema.Common.Interfaces.Tree.Search
             get { return TypeIndexes[0]; }
         }
 
+        /// <summary>
+        /// The index is not given (e.g. the name of a system named object).
+        /// </summary>
+        public bool IsDefaultIndex
+        {
+            get { return EqualityComparer<T>.Default.Equals(Index, default(T)); }
+        }
+
         public bool Equals(SearchLevel<T> other)
         {
             return !ReferenceEquals(other, null) && other.TypeIndex == TypeIndex &&
