@@ -43,6 +43,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen.Types.Concrete
                 case PropertyContextStates.Normal:
                 case PropertyContextStates.Changed:
                 case PropertyContextStates.All:
+                case PropertyContextStates.Internal:
                     var valueDeclaration = m_moveStrategy((PropertyInfo<TValue>)Info, type,obj,context);
                     if (!ReferenceEquals(valueDeclaration,null))
                     {
