@@ -18,7 +18,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen.Types
         PropertySetGenerator<TDvsr,
                 CommonMainType<TDvsr, THolderContext, TGenerationContext>,
                 CommonItemType<TDvsr, THolderContext, TGenerationContext>,
-                ItemType<THolderContext, TGenerationContext>,
+                Concrete.ItemType<THolderContext, TGenerationContext>,
                 ICommonProperty<TDvsr, THolderContext, TGenerationContext>,
                 IProperty<THolderContext, TGenerationContext>, PropertyDeclarationCollection<IProperty<THolderContext, TGenerationContext>, THolderContext>,
                 NullContext>,

@@ -7,7 +7,6 @@ using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
 using Quest.Schema.Common.Interfaces.Tree;
 using Quest.Schema.Common.Interfaces.Tree.Search;
-using Quest.Schema.Types;
 
 namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 {

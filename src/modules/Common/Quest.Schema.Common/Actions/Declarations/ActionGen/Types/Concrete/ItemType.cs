@@ -1,26 +1,19 @@
 using System;
 using System.Collections.Generic;
-using Quest.Schema.Common.Actions.Declarations.ActionGen.Concrete.SubActions;
-using Quest.Schema.Common.Diagnostics;
-using Quest.Schema.Common.Diagnostics.Exceptions;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.Actions;
+using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
 using Quest.Schema.Common.Types.Interfaces.Properties.Common.Generators;
 using Quest.Schema.Common.Types.Properties.Common;
-using Quest.Schema.Common.Types.Serialization;
-using Quest.Schema.SybaseSA.Interfaces.Actions;
 using Quest.Shared.Collections;
-using Quest.Shared.Parsers;
 using Quest.Shared.Reflection;
-using Quest.Shared.String;
-using Quest.Shared.Classifier;
 
 namespace Quest.Schema.Common.Actions.Declarations.ActionGen.Types.Concrete
 {
 	public sealed class ItemType<THolderContext, TGenerationContext> : 
-        global::Quest.Schema.Common.Types.Properties.Common.ItemType<IProperty<THolderContext, TGenerationContext>, Common.ObjectProperties.Collection.Common.PropertyDeclarationCollection<IProperty<THolderContext, TGenerationContext>, THolderContext>>
+        global::Quest.Schema.Common.Types.Properties.Common.ItemType<IProperty<THolderContext, TGenerationContext>, global::Quest.Schema.Common.ObjectProperties.Collection.Common.PropertyDeclarationCollection<IProperty<THolderContext, TGenerationContext>, THolderContext>>
         where THolderContext : PropertyHolderContextBase
 		where TGenerationContext : GenerationContextBase
 	{
