@@ -6,7 +6,6 @@ using Quest.Schema.Common.Interfaces.ObjectProperties.Collection;
 using Quest.Schema.Common.Interfaces.Tree;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.Types;
 
 namespace Quest.Schema.Common.ObjectProperties.Properties
 {
