@@ -77,22 +77,23 @@ namespace Quest.Schema.Common.Tree.Base
 
     internal override IList<Item<TIndex, TType, TContent>> ChangeType(TType type)
     {
-      base.ChangeType(type);
       if (ReferenceEquals(m_children, GroupsCollection<TIndex, TType, TContent>.Empty))
       {
+        base.ChangeType(type);
         m_children = GetChildrenCollection(Type, null);
         return NullList<Item<TIndex, TType, TContent>>.Instance;
       }
+      CheckChangeType(type);
       var wrongGroups = new List<short>();
       foreach (short groupIndex in m_children.CollectionGroups)
       {
-        if (!Type.SupportedGroups.Contains(groupIndex))
+        if (!type.SupportedGroups.Contains(groupIndex))
         {
           wrongGroups.Add(groupIndex);
         }
       }
       if (wrongGroups.Count == 0)
-        return NullList<Item<TIndex, TType, TContent>>.Instance;
+        return base.ChangeType(type);
 
       var allItems = new List<Item<TIndex, TType, TContent>>();
       foreach (var wrGroup in wrongGroups)
@@ -105,6 +106,7 @@ namespace Quest.Schema.Common.Tree.Base
         itm.Remove();
       }
       m_children.RemoveEmptyCollections();
+      base.ChangeType(type);
       return allItems;
 
     }
@@ -119,8 +121,8 @@ namespace Quest.Schema.Common.Tree.Base
       CollectionComparer<TIndex> comparer)
     {
       CollectionComparer<TIndex> compToUse = comparer;
-      if (ReferenceEquals(compToUse, null) && !ReferenceEquals(Parent, null))
-        compToUse = Parent.Children.Comparer;
+      if (ReferenceEquals(compToUse, null))
+        compToUse = ReferenceEquals(Parent, null) ? CollectionComparer<TIndex>.Default : Parent.Children.Comparer;
       return new GroupsCollection<TIndex, TType, TContent>(this, compToUse);
     }
     #endregion

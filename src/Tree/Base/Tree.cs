@@ -17,6 +17,15 @@ namespace Quest.Schema.Common.Tree.Base
 		where TType : ITreeType
 		where TContent : ItemContent<TIndex>
 	{
+		/// <summary>
+		/// Creates the tree (the item of level 1) with the given root type.
+		/// </summary>
+		public Tree(TType type, CollectionComparer<TIndex> comparer)
+			: base(default(TIndex), type, null, comparer, default(TContent))
+		{
+			SetCurrent(this);
+		}
+
 		#region Public Methods
 
 		#region Add Item of the Tree
@@ -42,6 +51,11 @@ namespace Quest.Schema.Common.Tree.Base
 			return item;
 		}
 
+		public void SetCurrent(Item<TIndex, TType, TContent> item)
+		{
+			m_dictCurrent[item.Level] = item;
+		}
+
 		public bool CheckCurrentForTreeLevel(byte treeLevel)
 		{
 			return m_dictCurrent.ContainsKey(treeLevel);
@@ -50,6 +64,16 @@ namespace Quest.Schema.Common.Tree.Base
 		public void ClearCurrentForLevel(byte level)
 		{
 			m_dictCurrent.Remove(level);
+		}
+
+		/// <summary>
+		/// Changes the type of the item; returns the children removed because the new type does not support their group.
+		/// </summary>
+		public IList<Item<TIndex, TType, TContent>> ChangeType(Item<TIndex, TType, TContent> item, TType newType)
+		{
+			item.CheckChangeType(newType);
+			item.Parent.Children.ChangeTypeExtension(item, newType);
+			return item.ChangeType(newType);
 		}
 
 		#region FindObjectInTree

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Tree;
+using Quest.Schema.Common.Interfaces.Tree.Search;
+using Quest.Schema.Common.Interfaces.Tree.Search.MultiIndexes;
 using Quest.Shared;
 using Quest.Shared.Collections;
 
@@ -39,6 +41,17 @@ namespace Quest.Schema.Common.Tree.Base
             m_content = content;
 
             AddToParent(parent);
+        }
+
+        internal Item(TIndex index, TType type, bool allowGroupItem)
+        {
+            if (!allowGroupItem && type.IsGroup)
+            {
+                throw new ArgumentException("Group type can't be the type of an item", "type");
+            }
+
+            m_index = index;
+            m_type = type;
         }
 
         //contracts
@@ -123,7 +136,51 @@ namespace Quest.Schema.Common.Tree.Base
             return false;
         }
 
+        public virtual SearchLevels<TIndex> GetSearchLevels()
+        {
+            if (ReferenceEquals(m_parent, null))
+            {
+                return new SearchLevels<TIndex>(1, (byte)(Level + 1));
+            }
+
+            SearchLevels<TIndex> parentLevels = m_parent.GetSearchLevels();
+            var levels = new SearchLevels<TIndex>(parentLevels.Count + 1, parentLevels.BeginTreeLevel);
+            foreach (var level in parentLevels)
+            {
+                levels.Add(level);
+            }
+            levels.Add(new SearchLevel<TIndex>(m_index, m_type.Index));
+            return levels;
+        }
+
+        public virtual SearchLevels<TIndex> GetStrongTypeSearchLevels()
+        {
+            return GetSearchLevels().ToStrongTyped();
+        }
+
+        public virtual SearchMultiTypeLevels<MultiIndex<TIndex>> GetMultiIndexSearchLevels()
+        {
+            var path = new System.Collections.Generic.List<Item<TIndex, TType, TContent>>();
+            Item<TIndex, TType, TContent> item = this;
+            for (; !ReferenceEquals(item.Parent, null); item = item.Parent)
+            {
+                path.Insert(0, item);
+            }
+
+            var levels = new SearchMultiTypeLevels<MultiIndex<TIndex>>(path.Count, (byte)(item.Level + 1));
+            foreach (var pathItem in path)
+            {
+                levels.AddSearchLevel(new SearchMultiTypeLevel<MultiIndex<TIndex>>(pathItem.MultiIndex, new[] { pathItem.Type.Index }));
+            }
+            return levels;
+        }
+
         //contracts end
+        internal virtual MultiIndex<TIndex> MultiIndex
+        {
+            get { return new MultiIndex<TIndex>(m_index); }
+        }
+
         internal void SetParent(Item<TIndex,TType,TContent> parent)
         {
             if (ReferenceEquals(parent, null))
@@ -139,14 +196,19 @@ namespace Quest.Schema.Common.Tree.Base
 
         internal virtual System.Collections.Generic.IList<Item<TIndex, TType, TContent>> ChangeType(TType type)
         {
-            if (m_type.HasChildren != type.HasChildren)
-            {
-                throw new NotSupportedException("Not supported change type of item");
-            }
+            CheckChangeType(type);
 
             m_type = type;
 
             return NullList<Item<TIndex, TType, TContent>>.Instance;
+        }
+
+        internal void CheckChangeType(TType type)
+        {
+            if (m_type.HasChildren != type.HasChildren)
+            {
+                throw new NotSupportedException("Not supported change type of item");
+            }
         }
 
         protected virtual void AddToParent(Item<TIndex, TType, TContent> parent)

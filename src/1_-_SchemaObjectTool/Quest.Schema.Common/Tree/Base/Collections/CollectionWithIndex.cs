@@ -50,6 +50,23 @@ namespace Quest.Schema.Common.Tree.Base.Collections
         {
         }
 
+        public override bool TryGetItem(TIndex index, IList<int> typeIndexes, out Item<TIndex, TType, TContent> item)
+        {
+            if (m_indexDictionary.TryGetValue(index, out item))
+            {
+                if (typeIndexes.Count == 0)
+                    return true;
+                foreach (var typeIndex in typeIndexes)
+                {
+                    if ((item.Type.Index & typeIndex) == typeIndex)
+                        return true;
+                }
+            }
+
+            item = null;
+            return false;
+        }
+
         public sealed override IEnumerable<Item<TIndex, TType, TContent>> GetItems(int filterMask)
         {
             foreach (var value in m_indexDictionary.Values)

@@ -4,7 +4,6 @@ using Quest.Schema.Common.Interfaces.Tree;
 using Quest.Schema.Common.Interfaces.Tree.Groups;
 using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.Properties;
-using Quest.Schema.Common.Tree.Base.Collections.Groups;
 using Quest.Shared.Collections;
 using Quest.Shared.Diagnostics.Documentation.Attributes;
 
@@ -22,7 +21,9 @@ namespace Quest.Schema.Common.Tree.Base.Collections
 
         internal static Collection<TIndex, TType, TContent> CreateCollection(GroupInfo group, CollectionComparer<TIndex> comparer)
         {
-            return new CollectionWithIndex<TIndex, TType, TContent>(comparer);
+            return group.HasOrderIndex
+                ? new CollectionWithIndexAndAddOrderIndex<TIndex, TType, TContent>(comparer)
+                : new CollectionWithIndex<TIndex, TType, TContent>(comparer);
         }
 
         #endregion
@@ -53,8 +54,7 @@ namespace Quest.Schema.Common.Tree.Base.Collections
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly CollectionComparer<TIndex> m_comparer;
 
-        [DebuggerStepThrough]
-        public CollectionComparer<TIndex> Comparer { get { return m_comparer; } }
+        public CollectionComparer<TIndex> Comparer { [DebuggerStepThrough] get { return m_comparer; } }
 
         #endregion
 
@@ -69,8 +69,7 @@ namespace Quest.Schema.Common.Tree.Base.Collections
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly int m_mask;
 
-        [DebuggerStepThrough]
-        public int Mask { get { return m_mask; } }
+        public int Mask { [DebuggerStepThrough] get { return m_mask; } }
 
         #endregion
 
@@ -93,7 +92,13 @@ namespace Quest.Schema.Common.Tree.Base.Collections
         public override int Count
         {
             [DebuggerStepThrough]
-            get { return m_dictionaryCollection.Count; }
+            get
+            {
+                int count = 0;
+                foreach (var collection in m_dictionaryCollection.Values)
+                    count += collection.Count;
+                return count;
+            }
         }
 
         #endregion
@@ -147,6 +152,32 @@ namespace Quest.Schema.Common.Tree.Base.Collections
             Collection<TIndex, TType, TContent> curColl;
             if (TryGetCollection(collectionIndex, out curColl))
                 curColl.Remove(item);
+        }
+
+        internal override void Add(Item<TIndex, TType, TContent> item)
+        {
+            AddInternal(GetCollectionIndex(item.Type.Index), item);
+        }
+
+        internal override void Remove(Item<TIndex, TType, TContent> item)
+        {
+            RemoveInternal(GetCollectionIndex(item.Type.Index), item);
+        }
+
+        internal override void ChangeTypeExtension(Item<TIndex, TType, TContent> item, TType newType)
+        {
+            int collectionIndex = GetCollectionIndex(item.Type.Index);
+            int newCollectionIndex = GetCollectionIndex(newType.Index);
+            Collection<TIndex, TType, TContent> curColl;
+            if (collectionIndex == newCollectionIndex)
+            {
+                if (TryGetCollection(collectionIndex, out curColl))
+                    curColl.ChangeTypeExtension(item, newType);
+                return;
+            }
+
+            RemoveInternal(collectionIndex, item);
+            AddInternal(newCollectionIndex, item);
         }
 
         #endregion

@@ -41,6 +41,11 @@ namespace Quest.Schema.Common.Tree.Base
             get { return m_aliases.AsReadOnly(); }
         }
 
+        internal override MultiIndex<TIndex> MultiIndex
+        {
+            get { return m_multiIndexHolder.Value; }
+        }
+
         public override void Remove()
         {
             foreach (var alias in m_aliases)
