@@ -9,7 +9,6 @@ using Quest.Schema.Common.Interfaces.Actions;
 using Quest.Schema.Common.Interfaces.Declarations;
 using Quest.Schema.Common.Interfaces.Messaging;
 using Quest.Schema.Common.Messaging;
-using Quest.Schema.Common.Interfaces.Preprocessor;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Schema.Common.Tree;
 using Quest.Schema.Common.OnionMechanism.Layers;
@@ -17,7 +16,6 @@ using Quest.Shared.Processing;
 using Quest.Schema.Common.OnionMechanism;
 using Quest.Schema.Common.Interfaces.Options;
 using Quest.Shared;
-using Quest.Schema.Common.Messaging.SearchPathMessages;
 using Quest.Schema.Common.Interfaces.Actions.Storages.Infos;
 
 

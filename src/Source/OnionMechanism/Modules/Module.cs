@@ -3,7 +3,6 @@ using System;
 using Quest.Schema.Common.Interfaces.Actions.Layers;
 using Quest.Schema.Common.Interfaces.OnionMechanism;
 using Quest.Schema.Common.Interfaces.Options;
-using Quest.Schema.Common.Interfaces.Templates;
 using Quest.Shared;
 using Quest.Shared.Processing;
 
