@@ -295,7 +295,7 @@ namespace Quest.Schema.Common.Tree.Viewer
 
 			Item<TIndex, TType, TContent> treeItem = GetTreeItem(node.Levels);
 			TemplateItemBase templateItem;
-			if(!Template.TryGetItem(node.Levels.LastLevel.TypeIndex, node.FolderId, out templateItem))
+			if(!Template.TryGetItem(GetTypeIndex(node), node.FolderId, out templateItem))
 			{
 				return NullEnumerable<TreeViewNode<TIndex>>.Instance;
 			}
@@ -316,7 +316,7 @@ namespace Quest.Schema.Common.Tree.Viewer
 		public IEnumerable<int> GetTypeIndexes(TreeViewNode<TIndex> node, bool recurseFolders)
 		{
 			TemplateItemBase description;
-			if(!Template.TryGetItem(node.Levels.LastLevel.TypeIndex, node.FolderId, out description))
+			if(!Template.TryGetItem(GetTypeIndex(node), node.FolderId, out description))
 			{
 				yield break;
 			}
@@ -358,7 +358,7 @@ namespace Quest.Schema.Common.Tree.Viewer
 			if(node.IsFolder)
 			{
 				TemplateItemBase folder;
-				if(!Template.TryGetItem(node.Levels.LastLevel.TypeIndex, node.FolderId, out folder))
+				if(!Template.TryGetItem(GetTypeIndex(node), node.FolderId, out folder))
 				{
 					return default(TNodeContent);
 				}
@@ -398,7 +398,7 @@ namespace Quest.Schema.Common.Tree.Viewer
 			if(node.IsFolder)
 			{
 				TemplateItemBase folder;
-				if(!Template.TryGetItem(node.Levels.LastLevel.TypeIndex, node.FolderId, out folder))
+				if(!Template.TryGetItem(GetTypeIndex(node), node.FolderId, out folder))
 				{
 					return default(TNodeOverviewContent);
 				}
