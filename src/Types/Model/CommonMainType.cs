@@ -16,7 +16,7 @@ namespace Quest.Schema.Common.Types.Model
     [DebuggerTypeProxy(typeof(CommonMainType<,,,,>.DebugView))]
     public class CommonMainType<TDvsr, TMainType, TCItemType, TItemType, TContext>
         : Quest.Schema.Common.Types.WithItemTypes.CommonMainType<TDvsr, TMainType, ITreeMainType, TCItemType, TItemType, TContext>
-            , ITreeCommonMainTypeWithItemTypesSetter<TDvsr>
+            , ITreeCommonMainTypeWithItemTypesSetter<TDvsr>, ISetterWithItemTypes<TDvsr, ViewSupportedLoad>, ISetter<TDvsr, int>
         where TMainType : MainType<TItemType>, new()
         where TCItemType : CommonItemType<TDvsr, TItemType, TContext>, new()
         where TItemType : ItemType, new()

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Quest.Schema.Common.Interfaces.Tree.Groups;
 using Quest.Schema.Common.Interfaces.Types;
+using Quest.Schema.Common.Interfaces.Viewer.Template.Editor;
 using Quest.Schema.Common.Types.WithItemTypes;
-using Quest.Shared.Dictionary;
 using Quest.Shared.Memorizing;
 
 namespace Quest.Schema.Common.Types.Model
@@ -13,7 +13,7 @@ namespace Quest.Schema.Common.Types.Model
 	/// <typeparam name="TMainType">Type of the Object.</typeparam>
 	/// <typeparam name="TItemType">Type of the ChildObject.</typeparam>
 	public class TypeSet<TDvsr, TMainType, TItemType> :
-		WithItemTypes.TypeSet<TMainType, TItemType, ITreeMainType>, ITreeSet
+		WithItemTypes.TypeSet<TMainType, TItemType, ITreeMainType>, ITreeSet, IViewEditTreeSet
 		where TMainType : MainType<TItemType>, ITreeMainType
 		where TItemType : ItemType
 	{
@@ -58,6 +58,23 @@ namespace Quest.Schema.Common.Types.Model
 
 			return result;
 		}
+
+		#region IViewEditTreeSet
+
+		ICollection<IViewEditType> IViewEditTreeSet.ViewTypes
+		{
+			get { return new List<IViewEditType>(Objects); }
+		}
+
+		bool IViewEditTreeSet.TryGetViewEditType(int index, out IViewEditType type)
+		{
+			TMainType mainType;
+			bool result = TryGetObject(index, out mainType);
+			type = mainType;
+			return result;
+		}
+
+		#endregion
 
 		#region Private Methods
 

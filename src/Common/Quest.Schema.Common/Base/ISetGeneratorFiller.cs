@@ -4,4 +4,9 @@ namespace Quest.Schema.Common.Base
     {
         TSetter GetSetter(TIndex index);
     }
+
+    /// <summary>Filler whose setters set values of <typeparamref name="TValue"/> under conditions on divisors.</summary>
+    public interface ISetGeneratorFiller<TDvsr, TIndex, TValue> : ISetGeneratorFiller<TIndex, ISetter<TDvsr, TValue>>
+    {
+    }
 }

@@ -77,6 +77,7 @@ namespace Quest.Schema.Common.Types.WithItemTypes
 							}
 
 							yield return itemTypeContainer;
+							break;
 						}
 					}
 				}

@@ -1,12 +1,8 @@
 namespace Quest.Schema.Common.Types.Model
 {
-  using Actions.Declarations.Base.Concrete;
-  using Diagnostics;
-  using Diagnostics.Debugging;
-  using Interfaces.Tree.Groups;
-  using Interfaces.Types;
-  using Interfaces.Viewer.Template.Editor;
-  using Properties.BaseForModelAndActions;
+  using Quest.Schema.Common.Interfaces.Tree.Groups;
+  using Quest.Schema.Common.Interfaces.Types;
+  using Quest.Schema.Common.Interfaces.Viewer.Template.Editor;
   using Quest.Shared;
   using Quest.Shared.Collections;
   using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Tree.Groups;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.Common.Interfaces.Viewer.Template;
 using Quest.Schema.Common.Interfaces.Viewer.Template.Editor;
 using Quest.Schema.Common.Types.WithItemTypes;
 using Quest.Shared.Collections;
@@ -12,7 +11,7 @@ using Quest.Shared.Memorizing;
 
 namespace Quest.Schema.Common.Types.Model {
     [DebuggerTypeProxy(typeof(MainType<>.DebugView))]
-    public class MainType<TItemType> : Quest.Schema.Common.Types.WithItemTypes.MainType<TItemType, ITreeMainType>, ITreeMainType   where TItemType : Schema.Common.Types.ItemType  {
+    public class MainType<TItemType> : Quest.Schema.Common.Types.WithItemTypes.MainType<TItemType, ITreeMainType>, ITreeMainType   where TItemType : Schema.Common.Types.Model.ItemType  {
         #region DebugView
         protected sealed class DebugView{
             private readonly MainType<TItemType> m_obj;
@@ -137,13 +136,13 @@ namespace Quest.Schema.Common.Types.Model {
         IList<ViewSupportedLoad> GenerateCustomLoads()
         {
             if(ItemTypes.Count == 1) {
-                return ((IViewEditType)ItemTypes.GetByIndex(0)).CustomLoads;
+                return ItemTypes.GetByIndex(0).CustomLoads;
             }
-            var groups = new List<ViewSupportedLoad>(((IViewEditType)ItemTypes.GetByIndex(0)).CustomLoads);
+            var groups = new List<ViewSupportedLoad>(ItemTypes.GetByIndex(0).CustomLoads);
             foreach(var itype in ItemTypes) {
                 for(int i=0; i < groups.Count; ++i) {
                     var l = groups[i];
-                    if(!((IViewEditType)itype).CustomLoads.Contains(l))
+                    if(!itype.CustomLoads.Contains(l))
                     {
                         groups.Remove(l);
                         --i;

@@ -1,10 +1,7 @@
 using System.Diagnostics;
-using Quest.Schema.Common.Diagnostics;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.Common.Types.Interfaces.Common.Generator;
 using Quest.Schema.Common.Types.WithItemTypes;
-using Quest.Schema.SybaseSA.Interfaces.Types;
 using Quest.Shared.Diagnostics.Documentation.Attributes;
 using Quest.Schema.Common.Base;
 

@@ -1,13 +1,10 @@
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.Common.ObjectProperties.Containers.Actions;
-using Quest.Schema.Common.ObjectProperties.Containers.Models;
 using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
 using Quest.Schema.Common.Actions.Declarations.ActionGen.Types.Concrete;
 using Quest.Shared.Diagnostics.Documentation.Attributes;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Base;
-using Quest.Schema.Common.Diagnostics;
 
 namespace Quest.Schema.Common.Types.WithItemTypes
 {
