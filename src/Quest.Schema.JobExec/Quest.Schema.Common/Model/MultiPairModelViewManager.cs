@@ -129,7 +129,7 @@ namespace Quest.Schema.Common.Model
         public MultiPairModelViewManager([NotNull]IMultiPairModel model, [NotNull]ISearchLevelsLocalizer nameResolver, Divisor scriptGenerationDivisor)
             :this(model, model.GetTreeView(nameResolver),
                   new MultiPairSourceModelObjectScriptGenerator(model, scriptGenerationDivisor ?? model.Source.Divisor),
-                  new MultiPairTargetModelObjectScriptGenerator(model, scriptGenerationDivisor ?? model.Source.Divisor))
+                  new MultiPairTargetModelObjectScriptGenerator(model, scriptGenerationDivisor))
         {}
 
         private MultiPairModelViewManager([NotNull]IMultiPairModel model,
