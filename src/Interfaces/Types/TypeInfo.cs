@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using Quest.Shared;
 
 namespace Quest.Schema.Common.Interfaces.Types
 {
@@ -12,6 +13,7 @@ namespace Quest.Schema.Common.Interfaces.Types
     public sealed class TypeInfo : IEquatable<TypeInfo>
     {
         #region Fields
+        private readonly ProviderPlatforms m_platform;
         private readonly string m_name;
         private readonly int m_index;
         private readonly ExtensionInfoCollection m_extensionInfos;
@@ -19,25 +21,32 @@ namespace Quest.Schema.Common.Interfaces.Types
         #endregion
 
         #region Constructors
-        public TypeInfo(string name, int index, params ExtensionInfo[] extensionInfos)
+        public TypeInfo(ProviderPlatforms platform, string name, int index, params ExtensionInfo[] extensionInfos)
         {
             if (ReferenceEquals(name, null))
             {
                 throw new ArgumentNullException("name");
             }
+            m_platform = platform;
             m_name = name;
             m_index = index;
             m_extensionInfos = new ExtensionInfoCollection(extensionInfos ?? new ExtensionInfo[0]);
         }
 
-        public TypeInfo(string name, int index, TypeGroup group)
-            : this(name, index)
+        public TypeInfo(ProviderPlatforms platform, string name, int index, TypeGroup group)
+            : this(platform, name, index)
         {
             m_group = group;
         }
         #endregion
 
         #region Properties
+        public ProviderPlatforms Platform
+        {
+            [DebuggerStepThrough]
+            get { return m_platform; }
+        }
+
         public string Name
         {
             [DebuggerStepThrough]
@@ -84,7 +93,7 @@ namespace Quest.Schema.Common.Interfaces.Types
         #region Equality
         public bool Equals(TypeInfo other)
         {
-            return !ReferenceEquals(other, null) && other.m_index == m_index;
+            return !ReferenceEquals(other, null) && other.m_index == m_index && other.m_platform == m_platform;
         }
 
         public override bool Equals(object obj)
@@ -94,7 +103,7 @@ namespace Quest.Schema.Common.Interfaces.Types
 
         public override int GetHashCode()
         {
-            return m_index;
+            return ((int)m_platform * 397) ^ m_index;
         }
         #endregion
 

@@ -1,7 +1,5 @@
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
-using Quest.Schema.Common.Actions.Declarations.ActionGen.Types.Concrete;
 using Quest.Shared.Diagnostics.Documentation.Attributes;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Base;
