@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.Tree;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Shared.Dictionary;
 
 namespace Quest.Schema.Common.Tree.Base
 {

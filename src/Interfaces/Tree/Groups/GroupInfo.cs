@@ -11,16 +11,31 @@ namespace Quest.Schema.Common.Interfaces.Tree.Groups
     public sealed class GroupInfo : IEquatable<GroupInfo>, IComparable<GroupInfo>
     {
         private readonly short m_index;
+        private readonly bool m_hasOrderIndex;
 
         public GroupInfo(short index)
         {
             m_index = index;
         }
 
+        /// <param name="index">Group index.</param>
+        /// <param name="hasOrderIndex">The group's collections keep the add order of their items (an order index in the content).</param>
+        public GroupInfo(short index, bool hasOrderIndex)
+            : this(index)
+        {
+            m_hasOrderIndex = hasOrderIndex;
+        }
+
         public short Index
         {
             [DebuggerStepThrough]
             get { return m_index; }
+        }
+
+        public bool HasOrderIndex
+        {
+            [DebuggerStepThrough]
+            get { return m_hasOrderIndex; }
         }
 
         public bool Equals(GroupInfo other)
