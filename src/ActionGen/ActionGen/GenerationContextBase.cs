@@ -65,7 +65,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 
         public IEnumerable<SearchLevels<string>> GetCompletedObjects()
         {
-            foreach (var _conpletedObjDict in m_completedObjects)
+            foreach (var _conpletedObjDict in m_completedObjects.Values)
                 foreach (var _key in _conpletedObjDict.Keys)
                     yield return _key;
         }

@@ -12,7 +12,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 
         public static SearchLevels<string> OneLevel(IPropertyHolder obj, TGenerationContext context)
         {
-            SearchLevels<string> levels = ((IModelCommonObject)obj).GetSearchLevels();
+            SearchLevels<string> levels = obj.GetSearchLevels();
 
             if (levels.Count == 1)
             {
@@ -24,7 +24,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
         }
         public static SearchLevels<string> OneLevelSystemNamed(IPropertyHolder obj, TGenerationContext context)
         {
-            SearchLevels<string> levels = ((IModelCommonObject)obj).GetSearchLevels();
+            SearchLevels<string> levels = obj.GetSearchLevels();
             string index = null;
             if (obj.IsFake)
             {
@@ -40,12 +40,12 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
         }
         public static SearchLevels<string> AllLevels(IPropertyHolder obj, TGenerationContext context)
         {
-            return ((IModelCommonObject)obj).GetSearchLevels();
+            return obj.GetSearchLevels();
         }
 
         public static SearchLevels<string> OneLevelStrong(IPropertyHolder obj, TGenerationContext context)
         {
-            SearchLevels<string> levels = ((IModelCommonObject)obj).GetStrongSearchLevels();
+            SearchLevels<string> levels = obj.GetStrongSearchLevels();
 
             if (levels.Count == 1)
             {
@@ -58,7 +58,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 
         public static SearchLevels<string> AllLevelsStrong(IPropertyHolder obj, TGenerationContext context)
         {
-            return ((IModelCommonObject)obj).GetStrongSearchLevels();
+            return obj.GetStrongSearchLevels();
         }
 
         public static SearchLevels<string> Empty(IPropertyHolder obj, TGenerationContext context)

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.Types;
-using Quest.Schema.Common.Types.Interfaces.Common.Generators;
 using Quest.Schema.Common.Types.Properties.Common;
 using Quest.Schema.Common.Types.WithItemTypes;
 using Quest;
