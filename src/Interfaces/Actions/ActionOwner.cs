@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace Quest.Schema.Common.Interfaces.Actions
@@ -26,10 +25,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
         public virtual void SaveAction(IActionEdit action)
         {
-            if (ReferenceEquals(action, null))
-            {
-                throw new ArgumentNullException("action");
-            }
             m_subActions.Add(action);
 
             var owner = action as DDLPropActionEdit;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
@@ -16,10 +15,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
         public void SetProperty(PropertyInfo info, IPropertyValue value)
         {
-            if (ReferenceEquals(info, null))
-            {
-                throw new ArgumentNullException("info");
-            }
             m_values[info] = value;
         }
 

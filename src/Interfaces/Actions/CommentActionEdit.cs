@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Actions.Contents.Comment;
 
@@ -14,10 +13,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
         public CommentActionEdit(ActionInfo info)
         {
-            if (ReferenceEquals(info, null))
-            {
-                throw new ArgumentNullException("info");
-            }
             m_info = info;
         }
 

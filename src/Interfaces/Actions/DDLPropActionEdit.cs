@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Actions.Records;
@@ -22,14 +21,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
         public DDLPropActionEdit(ActionOwner owner, ActionInfo info)
         {
-            if (ReferenceEquals(owner, null))
-            {
-                throw new ArgumentNullException("owner");
-            }
-            if (ReferenceEquals(info, null))
-            {
-                throw new ArgumentNullException("info");
-            }
             m_owner = owner;
             m_info = info;
         }
@@ -47,8 +38,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
         public bool HasSuspendedSubActions { get { return m_suspendedSubActions.Count != 0; } }
 
-        public IList<IActionEdit> SuspendedSubActions { get { return m_suspendedSubActions.AsReadOnly(); } }
-
         public override IDictionary<int, ActionInfo> Infos { get { return m_owner.Infos; } }
 
         public override IActionEdit CreateAction(ActionInfo info)
@@ -58,10 +47,6 @@ namespace Quest.Schema.Common.Interfaces.Actions
 
         public override void SaveAction(IActionEdit action)
         {
-            if (ReferenceEquals(action, null))
-            {
-                throw new ArgumentNullException("action");
-            }
             m_suspendedSubActions.Add(action);
         }
 

@@ -16,10 +16,6 @@ namespace Quest.Schema.Common.Interfaces.Options
 
         public OptionsStorage(ProviderPlatforms platform, OptionGroupInfo[] groups)
         {
-            if (ReferenceEquals(groups, null))
-            {
-                throw new ArgumentNullException("groups");
-            }
             m_platform = platform;
             m_groups = groups;
             m_values = new Dictionary<OptionInfo, object>();
