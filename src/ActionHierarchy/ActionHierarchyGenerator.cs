@@ -20,7 +20,8 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionHierarchy
 		  ISetGenerator<TDvsr, ISet<Int32, IHierarchyDescriptor>>,
 		  ISetGeneratorWithItemTypesFiller<TDvsr, TypeInfo, AllowAddActionDelegate>,
 		  ISetGeneratorWithItemTypesFiller<TDvsr, TypeInfo, ActionHierarchyTypes>,
-		  ITypeSetGeneratorItemTypeSetter<TDvsr>
+		  ITypeSetGeneratorItemTypeSetter<TDvsr>,
+		  ICommonObjectContainer<TDvsr, TypeInfo>
 		where TDvsr : Divisor
 	{
 		public ActionHierarchyGenerator()

@@ -63,7 +63,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Condition
 
 		public override String GetCondition(SearchLevels<String> levels, ExistsConditionContext context)
 		{
-			if (levels.Count < 2 || levels[levels.Count - 1].IsDefaultIndex)
+			if (levels.Count < 2 || levels[levels.Count - 2].IsDefaultIndex)
 			{
 				return m_withoutOwnerConditionHolder.GetCondition(levels, context);
 			}

@@ -23,7 +23,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types
         TDvsr, 
         CommonMainType<TDvsr, THolderContext, TConvertContext>, 
         CommonItemType<TDvsr, THolderContext, TConvertContext>,
-        ItemType<THolderContext, TConvertContext>, 
+        Concrete.ItemType<THolderContext, TConvertContext>, 
         ICommonProperty<TDvsr, THolderContext, TConvertContext>,
         IProperty<THolderContext, TConvertContext>,
         PropertyDeclarationCollection<IProperty<THolderContext, TConvertContext>, THolderContext>,
@@ -67,7 +67,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types
 
         ISet<int, SavingActionPreHandlingStrategy<TConvertContext>> ISetGenerator<TDvsr, ISet<int, SavingActionPreHandlingStrategy<TConvertContext>>>.GetSet(TDvsr divisor)
         {
-            PropertySet<ItemType<THolderContext, TConvertContext>, IProperty<THolderContext, TConvertContext>, PropertyDeclarationCollection<IProperty<THolderContext, TConvertContext>, THolderContext>> set = GetSet(divisor);
+            PropertySet<Concrete.ItemType<THolderContext, TConvertContext>, IProperty<THolderContext, TConvertContext>, PropertyDeclarationCollection<IProperty<THolderContext, TConvertContext>, THolderContext>> set = GetSet(divisor);
             return new ConverterTypedSet<TDvsr, THolderContext, TConvertContext>(set);
         }
 

@@ -3,7 +3,6 @@ using Quest.Schema.Common.Interfaces.Actions;
 using Quest.Schema.Common.Interfaces.Actions.Hierarchy;
 using Quest.Schema.Common.Interfaces.Declarations.Base;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.Common.Tree.Composite.SearchFilter;
 using Quest.Schema.Common.Types.WithItemTypes;
 using Quest.Shared;
 

@@ -58,13 +58,5 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionHierarchy.Common
         }
 
         #endregion
-
-        #region IItemTypeCommonContainer<TDvsr> Members
-
-        void IItemTypeCommonContainer<TDvsr>.AddItemType(Condition<TDvsr> condition, int extension)
-        {
-            AddItemType(extension);
-        }
-        #endregion
     }
 }

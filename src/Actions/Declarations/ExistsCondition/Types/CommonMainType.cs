@@ -29,7 +29,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Types
                 translate.SetValue(condition);
         }
 
-        void ISetterWithItemTypes<TDvsr, string>.SetValue(Condition<TDvsr> condition, string value, params int[] itemTypeExtensionMasks)
+        void ISetterWithItemTypes<TDvsr, string>.SetValue(Quest.Schema.Common.Interfaces.Declarations.Condition<TDvsr> condition, string value, params int[] itemTypeExtensionMasks)
         {
             var c = value == "##NOT_SUPPORTED##" ? ConditionHolder.NotSupported : new StandardConditionHolder(value);
             foreach (ISetter<TDvsr, ConditionHolder> translate in GetItemTypesByMask(condition, itemTypeExtensionMasks))
@@ -45,7 +45,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Types
                 translate.SetValue(value);
         }
 
-        void ISetterWithItemTypes<TDvsr, ConditionHolder>.SetValue(Condition<TDvsr> condition, ConditionHolder value, params int[] itemTypeExtensionMasks)
+        void ISetterWithItemTypes<TDvsr, ConditionHolder>.SetValue(Quest.Schema.Common.Interfaces.Declarations.Condition<TDvsr> condition, ConditionHolder value, params int[] itemTypeExtensionMasks)
         {
             foreach (ISetter<TDvsr, ConditionHolder> translate in GetItemTypesByMask(condition, itemTypeExtensionMasks))
                 translate.SetValue(condition, value);

@@ -78,16 +78,16 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Condition
               switch (modifier)
               {
                 case 'b':
-                  modifiers |= FormatPlaceModifiers.BracketsIfNeed;
+                  modifiers |= FormatPlaceModifiers.Bracked;
                   break;
                 case 'd':
-                  modifiers |= FormatPlaceModifiers.DefaultValue;
+                  modifiers |= FormatPlaceModifiers.DotAfterName;
                   break;
                 case 'r':
-                  modifiers |= FormatPlaceModifiers.RemoveSemicolon;
+                  modifiers |= FormatPlaceModifiers.Required;
                   break;
                 case 's':
-                  modifiers |= FormatPlaceModifiers.SingleQuetes;
+                  modifiers |= FormatPlaceModifiers.StringLiteral;
                   break;
                 default:
                   throw new System.ApplicationException("Wrong logical branch.");

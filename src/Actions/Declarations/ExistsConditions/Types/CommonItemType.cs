@@ -36,7 +36,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Types
       m_conditionHolders.Add(value);
     }
 
-    void ISetter<TDvsr, ConditionHolder>.SetValue(Condition<TDvsr> condition, ConditionHolder value)
+    void ISetter<TDvsr, ConditionHolder>.SetValue(Quest.Schema.Common.Interfaces.Declarations.Condition<TDvsr> condition, ConditionHolder value)
     {
       m_conditionHolders.Add(condition, value);
     }

@@ -72,7 +72,7 @@ namespace Quest.Schema.Common.Actions.Declarations.Base.Common
 		/// <param name="itemType">Добавляемый тип</param>
 		public void AddItemType(int itemType)
 		{
-			((IItemTypeContainer)this).AddItemType(itemType);
+			base.AddItemType(itemType);
 		}
 		/// <summary>
 		/// Добавление нового типа

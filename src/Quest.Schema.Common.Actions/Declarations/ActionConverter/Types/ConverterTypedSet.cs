@@ -9,9 +9,9 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types
 {
     internal sealed class ConverterTypedSet<TDvsr, THolderContext, TConvertContext> : ISet<int, SavingActionPreHandlingStrategy<TConvertContext>> where THolderContext : PropertyHolderContextBase
     {
-        private readonly PropertySet<ItemType<THolderContext, TConvertContext>, IProperty<THolderContext, TConvertContext>, PropertyDeclarationCollection<IProperty<THolderContext, TConvertContext>, THolderContext>> m_set;
+        private readonly PropertySet<Concrete.ItemType<THolderContext, TConvertContext>, IProperty<THolderContext, TConvertContext>, PropertyDeclarationCollection<IProperty<THolderContext, TConvertContext>, THolderContext>> m_set;
 
-        public ConverterTypedSet(PropertySet<ItemType<THolderContext, TConvertContext>, IProperty<THolderContext, TConvertContext>, PropertyDeclarationCollection<IProperty<THolderContext, TConvertContext>, THolderContext>> set)
+        public ConverterTypedSet(PropertySet<Concrete.ItemType<THolderContext, TConvertContext>, IProperty<THolderContext, TConvertContext>, PropertyDeclarationCollection<IProperty<THolderContext, TConvertContext>, THolderContext>> set)
         {
             if (ReferenceEquals(set,null))
             {
@@ -25,7 +25,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types
         }
         public SavingActionPreHandlingStrategy<TConvertContext> GetObject(int index)
         {
-            ItemType<THolderContext, TConvertContext> itemType = m_set.GetItemType(index);
+            Concrete.ItemType<THolderContext, TConvertContext> itemType = m_set.GetItemType(index);
             if (ReferenceEquals(itemType, null))
             {
                 return null;
@@ -34,7 +34,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types
         }
         public bool TryGetObject(int index, out SavingActionPreHandlingStrategy<TConvertContext> value)
         {
-            ItemType<THolderContext, TConvertContext> handlingStrategy;
+            Concrete.ItemType<THolderContext, TConvertContext> handlingStrategy;
             if (m_set.TryGetItemType(index, out handlingStrategy))
             {
                 value = new SavingActionPreHandlingStrategy<TConvertContext>(handlingStrategy.HandlingStrategy);
@@ -46,7 +46,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types
 
         public bool Contains(int index)
         {
-            ItemType<THolderContext, TConvertContext> itemType;
+            Concrete.ItemType<THolderContext, TConvertContext> itemType;
             return m_set.TryGetItemType(index, out itemType);
         }
     }

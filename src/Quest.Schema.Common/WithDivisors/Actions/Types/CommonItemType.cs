@@ -4,15 +4,12 @@ namespace Quest.Schema.Common.Actions.Declarations.Base.Common
   using ObjectProperties.Collection.Common;
   using ObjectProperties.Properties.BaseForModelAndActions;
   using ObjectProperties.Properties.Common;
-  using Quest.Schema.Common.Actions.Types;
   using Quest.Schema.Common.Interfaces.ObjectProperties;
   using Quest.Schema.Common.Types.Properties.Common;
   using Quest.Schema.Common.Types.WithItemTypes;
   using System;
   using Types;
   using Declarations.Base.Common;
-  using Actions.Declarations.Base.Concrete;
-  using Actions.Declarations.ObjectType;
   using Quest.Schema.Common.Interfaces.Declarations;
   using Quest.Schema.Common.Interfaces.Declarations.Base;
 

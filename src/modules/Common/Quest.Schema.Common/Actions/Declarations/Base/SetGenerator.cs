@@ -10,8 +10,6 @@ using Quest.Schema.Common.ObjectProperties.Properties.Common;
 using Quest.Schema.Common.Types.Properties.Common;
 using Quest.Schema.Common.Types.Interfaces.Properties.Common.Setters;
 using Quest.Schema.Common.Actions.Declarations.Base.Common;
-using Quest.Schema.Common.Extensions;
-using Quest.Schema.Common.Types.Properties.Common.SetGeneration;
 using Quest.Schema.Common.Types.WithItemTypes;
 using Quest.Schema.Common.Types.Interfaces.Types;
 using Quest.Schema.Common.Types;
