@@ -3,7 +3,6 @@ namespace Quest.Schema.Common.ObjectProperties.Properties.Common
   using Base;
   using Quest.Shared.Diagnostics.Documentation.Attributes;
   using Interfaces.ObjectProperties;
-  using Quest.Schema.Common.Interfaces.Values;
   using System;
   using System.Diagnostics;
 

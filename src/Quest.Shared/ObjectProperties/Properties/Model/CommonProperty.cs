@@ -4,7 +4,6 @@ using Quest.Schema.Common.Base;
 using Quest.Schema.Common.Interfaces.Declarations;
 using Quest.Schema.Common.Interfaces.Declarations.Base;
 using Quest.Schema.Common.Interfaces.ObjectProperties;
-using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValue.Providers.GeneralParent.StrongHolder;
 using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
 using Quest.Schema.Common.ObjectProperties.Properties.Common;
 

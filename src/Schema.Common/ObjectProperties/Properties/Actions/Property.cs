@@ -8,7 +8,6 @@ using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
 using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
 using Quest.Shared;
 using Quest.Shared.Collections;
-using Error = Quest.Schema.Common.Messaging.Error;
 
 namespace Quest.Schema.Common.ObjectProperties.Properties.Actions
 {
@@ -42,7 +41,7 @@ namespace Quest.Schema.Common.ObjectProperties.Properties.Actions
 
         public bool SupportContextDefault(ContextDefaultInfo<TValue> info)
         {
-            return m_contextDefaults.Contains(info);
+            return m_hasContextDefaults && m_contextDefaults.Contains(info);
         }
 
         internal override void SetDefault(IPropertyValue<TValue> value)

@@ -8,7 +8,6 @@ using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
 using Quest.Schema.Common.ObjectProperties.Properties.Common;
 using Quest.Shared;
 using Quest.Shared.Collections;
-using Error = Quest.Schema.Common.Messaging.Error;
 
 namespace Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions
 {

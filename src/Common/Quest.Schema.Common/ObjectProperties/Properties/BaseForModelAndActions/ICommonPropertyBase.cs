@@ -6,6 +6,12 @@ using Quest.Schema.Common.Base;
 namespace Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions
 {
 
+    public interface ICommonPropertyBase<TDvsr, TIProperty, THolderContext, TContext> : ICommonProperty<TDvsr, TIProperty, TContext>
+        where TIProperty : IPropertyDeclaration<THolderContext>
+        where THolderContext : PropertyHolderContextBase
+    {
+    }
+
     public interface ICommonPropertyBase<TDvsr, TValue, TIProperty, THolderContext, TContext> : ICommonPropertyBase<TDvsr, TIProperty, THolderContext, TContext>
          where TIProperty : IPropertyDeclaration<THolderContext>
         where THolderContext : PropertyHolderContextBase

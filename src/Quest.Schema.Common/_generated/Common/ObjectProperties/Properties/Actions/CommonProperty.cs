@@ -5,7 +5,6 @@ using Quest.Schema.Common.Interfaces.Declarations.Base;
 using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
 using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
-using Quest.Schema.Common.Storages;
 using Quest.Shared.Diagnostics;
 using System.Diagnostics;
 
@@ -36,7 +35,7 @@ namespace Quest.Schema.Common.ObjectProperties.Properties.Actions
 			m_contextDefaults.Add(condition, value);
 		}
 		
-		IProperty<THolderContext> ICommonObjectBase<TDvsr, PropertyInfo, IProperty<THolderContext>, NullContext>.GetConcreteObject(NullContext context, params TDvsr[] divisors)
+		IProperty<THolderContext> ICommonObjectBase<TDvsr, PropertyInfo, IProperty<THolderContext>, NullContext>.GetConcreteObject(NullContext context, TDvsr[] divisors)
 		{
 			return GetConcreteObject(context, divisors);
 		}
@@ -54,7 +53,7 @@ namespace Quest.Schema.Common.ObjectProperties.Properties.Actions
             private readonly CommonProperty<TDvsr, TValue, THolderContext> m_obj;
 #pragma warning disable 169
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            private readonly CommonPropertyBase<TDvsr, TValue, Property<TValue, THolderContext>, Quest.Schema.Common.Interfaces.ObjectProperties.IProperty<THolderContext>, THolderContext, NullContext>.DebugView m_view;
+            private readonly CommonPropertyBase<TDvsr, TValue, Property<TValue, THolderContext>, IProperty<THolderContext>, THolderContext, NullContext>.DebugView m_view;
 #pragma warning restore 169
 
             public DebugView(CommonProperty<TDvsr, TValue, THolderContext> obj)
@@ -62,7 +61,7 @@ namespace Quest.Schema.Common.ObjectProperties.Properties.Actions
                 m_obj = obj;
                 m_view = new CommonPropertyBase<TDvsr, TValue, 
                     Property<TValue, THolderContext>,
-                Quest.Schema.Common.Interfaces.ObjectProperties.IProperty<THolderContext>,
+                IProperty<THolderContext>,
                 THolderContext, NullContext>.DebugView(m_obj);
             }
 

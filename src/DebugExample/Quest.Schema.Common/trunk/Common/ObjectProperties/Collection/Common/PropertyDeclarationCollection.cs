@@ -3,7 +3,6 @@ using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
 using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
-using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions.Acceptors;
 using Quest.Shared.Collections;
 using Quest.Shared.Diagnostics;
 using Quest.Shared.Diagnostics.Documentation.Attributes;

@@ -1,8 +1,0 @@
-using Quest.Schema.Common.Interfaces.Options;
-
-namespace Quest.Schema.Common.Types.Interfaces.Properties.Common.Generators
-{
-	public interface IPropertyTypeSetGenerator<TDvsr> : ISetGeneratorWithOptions
-	{
-	}        
-}
