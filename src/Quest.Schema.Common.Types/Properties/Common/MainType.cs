@@ -11,7 +11,6 @@ using Quest.Schema.Common.Scripts.ScriptFormatter.Parts;
 using Quest.Schema.Common.Types.WithItemTypes;
 using Quest.Shared.Collections;
 using Quest.Shared.Diagnostics.Documentation.Attributes;
-using Quest.Shared.ObjectStatus;
 
 namespace Quest.Schema.Common.Types.Properties.Common
 {

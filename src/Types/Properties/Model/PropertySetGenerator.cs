@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.ObjectProperties.Collection.Common;

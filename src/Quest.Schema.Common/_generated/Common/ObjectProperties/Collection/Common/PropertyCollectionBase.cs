@@ -83,6 +83,8 @@ namespace Quest.Schema.Common.ObjectProperties.Collection.Common
 		protected PropertyCollectionBase(PropertyCollectionBase<THolder, TStorage, TIProperty, TPropDeclColl, THolderContext> original)
 			: base(original)
 		{
+			m_holder = original.m_holder;
+			m_holderContext = original.m_holderContext;
 		}
 
 		public override string ToString()

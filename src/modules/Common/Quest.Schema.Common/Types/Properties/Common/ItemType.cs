@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Quest.Schema.Common.Diagnostics;
-using Quest.Schema.Common.Diagnostics.DebugView;
 using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.ObjectProperties.Collection;

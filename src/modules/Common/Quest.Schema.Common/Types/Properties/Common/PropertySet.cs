@@ -1,5 +1,4 @@
 using System;
-using Quest.Schema.Common.Diagnostics;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.ObjectProperties.Collection;
