@@ -159,5 +159,32 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal(7, clone.GetContent(dboNode).Argument);
       Assert.Equal(new[] { "dbo", "u1" }, clone.GetItems(clone.GetNode(1), true).Select(n => n.Levels.LastLevel.Index));
     }
+
+    [Fact]
+    public void TreeViewPutsFoldersBeforeUnsortedItems()
+    {
+      var set = CreateTypeSet();
+      var tree = new Tree<string, ItemType, ObjectTreeContent>((ItemType)set[R], CollectionComparer<string>.Default);
+      var dbo = tree.Add("dbo", (ItemType)set[S], tree, new ObjectTreeContent());
+      tree.Add("b", (ItemType)set[T], dbo, new ObjectTreeContent());
+      tree.Add("A", (ItemType)set[T], dbo, new ObjectTreeContent());
+      var v1 = tree.Add("V1", (ItemType)set[V], dbo, new ObjectTreeContent());
+      var none = new int[0];
+      var schema = new TemplateItem(S, new[] { new ItemsIndex(Tables.Index, T) }, none,
+        new[] { new TemplateFolder(5, "Views", new[] { new ItemsIndex(Tables.Index, V) }, none, new TemplateFolder[0]) },
+        new SortingSettings(SortDirections.None, SortDirections.Up, FolderPositions.Before));
+      var view = new TreeView<string, ItemType, ObjectTreeContent, Content, Overview>(tree, new Controller(), new Names());
+      view.Initialize(new TreeViewTemplate(new TemplateSettings(new SortingSettings(SortDirections.Up, SortDirections.Up, FolderPositions.After)), new[] { schema }));
+
+      var dboNode = view.GetNode(dbo.GetSearchLevels());
+      Assert.Equal(new[] { "Views", "b", "a" }, view.GetItems(dboNode, false).Select(n => view.GetContent(n).Name));
+
+      // a type without a template item: no children, nothing listed
+      var v1Node = view.GetNode(v1.GetSearchLevels());
+      Assert.False(v1Node.HasChildren);
+      Assert.Empty(view.GetItems(v1Node, false));
+      Assert.Empty(view.GetTypeIndexes(v1Node, true));
+      Assert.Throws<ArgumentException>(() => view.GetNode(new SearchLevels<string>(2, new SearchLevel<string>("none", S))));
+    }
   }
 }
