@@ -8,21 +8,44 @@ using Quest.Schema.Common.Interfaces.Model.Pair.Multi;
 using Quest.Schema.Common.Interfaces.Model.Pair.Single;
 using Quest.Schema.Common.Interfaces.ObjectProperties.Collection;
 using Quest.Schema.Common.Interfaces.Tree.Search;
+using Quest.Schema.Common.Interfaces.Compare;
+using Quest.Schema.Common.Interfaces.SyncObjects;
+using Quest.Schema.Common.Interfaces.Tree;
+using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.Interfaces.Viewer;
+using Quest.Schema.Common.Interfaces.Viewer.Template;
 using Quest.Schema.Common.Model;
 using Quest.Schema.Common.Model.ScriptGenerators;
+using Quest.Schema.Common.Tree.Base;
+using Quest.Schema.Common.Tree.ObjectTree;
+using Quest.Schema.Common.Tree.Viewer;
+using Quest.Schema.Common.Types.Model;
 using Quest.Shared;
 using Xunit;
+using static Quest.Schema.Common.Tests.TreeTests;
+using TItem = Quest.Schema.Common.Tree.Base.Item<string, Quest.Schema.Common.Types.Model.ItemType, Quest.Schema.Common.Tree.ObjectTree.ObjectTreeContent>;
 
 namespace Quest.Schema.Common.Tests
 {
   public class ModelTests
   {
-    // The caller's part: a platform service, loaded models of objects with their scripts and dependencies, a pair and a multi-pair model.
+    // The caller's part: platform services, loaded models (objects with scripts and dependencies, trees and views
+    // with their content controllers), a pair and a multi-pair model comparing them.
     private const ProviderPlatforms Platform = ProviderPlatforms.SybaseASE;
-    private const int TableType = 1, ColumnType = 2, ViewType = 3;
     private static readonly Divisor V15 = new Divisor(Platform, new Version(15, 0));
     private static readonly Divisor V16 = new Divisor(Platform, new Version(16, 0));
+    private static readonly ITreeSet Set = CreateTypeSet();
+    private static readonly TreeViewTemplate Template = new TreeViewTemplate(
+      new TemplateSettings(new SortingSettings(SortDirections.Up, SortDirections.Up, FolderPositions.Before)), new[]
+      {
+        new TemplateItem(R, new[] { new ItemsIndex(Schemas.Index) }, new int[0], new TemplateFolder[0]),
+        new TemplateItem(S, new[] { new ItemsIndex(Tables.Index) }, new int[0], new TemplateFolder[0]),
+        new TemplateItem(T, new[] { new ItemsIndex(Columns.Index) }, new int[0], new TemplateFolder[0]),
+      });
+    private static readonly TreeViewTemplate Depends = new TreeViewTemplate(Template.DefaultSettings, new[]
+      {
+        new TemplateItem(S, new[] { new ItemsIndex(Tables.Index, T) }, new int[0], new TemplateFolder[0]),
+      });
 
     public sealed class Localizer : ISearchLevelsLocalizer
     {
@@ -42,13 +65,64 @@ namespace Quest.Schema.Common.Tests
     static ModelTests()
     {
       GlobalServices.Register(Platform, new AseSchemaService());
+      GlobalServices.Register(Platform, new SchemaViewerService(new DefaultTreeViewTemplates(Depends)));
     }
 
     public static SearchLevels<string> P(params object[] path)
     {
-      var levels = new SearchLevels<string>(path.Length / 2, 1);
+      var levels = new SearchLevels<string>(path.Length / 2, 2);
       for (int i = 0; i < path.Length; i += 2) levels.Add(new SearchLevel<string>((string)path[i], (int)path[i + 1]));
       return levels;
+    }
+
+    private static bool IsUnder(SearchLevels<string> path, SearchLevels<string> parent)
+    {
+      return path.Count > parent.Count && path.Take(parent.Count).SequenceEqual(parent);
+    }
+
+    // A tree of the paths; the first schema is the current item of level 2.
+    private static Tree<string, ItemType, ObjectTreeContent> BuildTree(IEnumerable<SearchLevels<string>> paths)
+    {
+      var tree = new Tree<string, ItemType, ObjectTreeContent>((ItemType)Set[R], CollectionComparer<string>.Default);
+      foreach (var path in paths.Distinct().OrderBy(p => p.Count))
+      {
+        var parent = path.Count == 1 ? tree : tree.FindObjectInTree(path.GetParentLevels());
+        var item = tree.Add(path.LastLevel.Index, (ItemType)Set[path.LastLevelTypeIndex], parent, new ObjectTreeContent());
+        if (path.Count == 1 && !tree.CheckCurrentForTreeLevel(2)) tree.SetCurrent(item);
+      }
+      return tree;
+    }
+
+    private sealed class Names : NodeNameGenerator<string, ItemType, ObjectTreeContent>
+    {
+      private readonly ISearchLevelsLocalizer m_localizer;
+      public Names(ISearchLevelsLocalizer localizer) { m_localizer = localizer; }
+      public override string GenerateName(TItem item) { return m_localizer.GetName(item.GetSearchLevels()); }
+    }
+
+    // Contents of a view: TContent from the path of the item (folders are not used by these templates).
+    private sealed class Controller<TContent, TOverview> : TreeViewContentNodeControllerBase<string, ItemType, ObjectTreeContent, TContent, TOverview>
+      where TContent : ViewNodeContent where TOverview : ViewNodeOverviewContent
+    {
+      private readonly Func<SearchLevels<string>, object, TContent> m_content;
+      private readonly Func<SearchLevels<string>, TOverview> m_overview;
+
+      public Controller(Func<SearchLevels<string>, object, TContent> content, Func<SearchLevels<string>, TOverview> overview)
+      {
+        m_content = content; m_overview = overview;
+      }
+
+      public override TContent GetItemContent(TItem item, SearchLevels<string> itemSearchLevels, SearchLevels<string> parent, byte customLoad) { return m_content(itemSearchLevels, Argument); }
+      public override TContent GetFolderContent(TItem parentItem, TemplateFolder folder, ContentGenerationContext<string, ItemType, ObjectTreeContent> context) { return m_content(parentItem.GetSearchLevels(), Argument); }
+      public override TOverview GetItemOverviewContent(TItem item) { return m_overview(item.GetSearchLevels()); }
+      public override TOverview GetFolderOverviewContent(TItem parentItem, TemplateFolder folder, ContentGenerationContext<string, ItemType, ObjectTreeContent> context) { return m_overview(null); }
+    }
+
+    private static ITreeView<string, TContent, TOverview> View<TContent, TOverview>(IEnumerable<SearchLevels<string>> paths, ISearchLevelsLocalizer localizer,
+      Func<SearchLevels<string>, object, TContent> content, Func<SearchLevels<string>, TOverview> overview)
+      where TContent : ViewNodeContent where TOverview : ViewNodeOverviewContent
+    {
+      return new TreeView<string, ItemType, ObjectTreeContent, TContent, TOverview>(BuildTree(paths), new Controller<TContent, TOverview>(content, overview), new Names(localizer));
     }
 
     public sealed class Obj : IModelObject
@@ -80,7 +154,6 @@ namespace Quest.Schema.Common.Tests
     public sealed class Model : ISingleModel
     {
       public readonly Dictionary<SearchLevels<string>, Obj> Objects = new Dictionary<SearchLevels<string>, Obj>();
-      public ITreeView<string, ModelTreeViewNodeContent, ModelTreeViewNodeOverviewContent> View;
 
       public Model(Divisor divisor, string name) { Divisor = divisor; FriendlyName = new FriendlyName(name); }
 
@@ -96,104 +169,250 @@ namespace Quest.Schema.Common.Tests
         return obj;
       }
 
-      public ITreeView<string, ModelTreeViewNodeContent, ModelTreeViewNodeOverviewContent> GetTreeView(ISearchLevelsLocalizer nameResolver) { return View; }
+      public ITreeView<string, ModelTreeViewNodeContent, ModelTreeViewNodeOverviewContent> GetTreeView(ISearchLevelsLocalizer nameResolver)
+      {
+        return View(Objects.Keys, nameResolver, (p, a) => new ModelTreeViewNodeContent(p.LastLevelTypeIndex), p => new ModelTreeViewNodeOverviewContent(GetObject(p)));
+      }
+
       public IModelObject GetObject(SearchLevels<string> levels) { Obj obj; return Objects.TryGetValue(levels, out obj) ? obj : null; }
-      public bool IsChild(SearchLevels<string> levels) { return levels.Count > 1; }
+      public bool IsChild(SearchLevels<string> levels) { return levels.LastLevelTypeIndex == C; }
     }
 
     public sealed class PairObj : IPairModelObject
     {
-      private readonly IEnumerable<IPairModelObject> m_children;
+      private readonly IEnumerable<SearchLevels<string>> m_paths;
       private readonly SearchLevels<string> m_levels;
+      private readonly ISingleModel m_source, m_target;
 
-      public PairObj(SearchLevels<string> levels, IPropertyHolder source, IPropertyHolder target, IEnumerable<IPairModelObject> children)
+      public PairObj(ISingleModel source, ISingleModel target, SearchLevels<string> levels, IEnumerable<SearchLevels<string>> paths)
       {
-        m_levels = levels; Source = source; Target = target; m_children = children;
+        m_source = source; m_target = target; m_levels = levels; m_paths = paths;
       }
 
-      public IPropertyHolder Source { get; private set; }
-      public IPropertyHolder Target { get; private set; }
+      public IPropertyHolder Source { get { return m_source.GetObject(m_levels); } }
+      public IPropertyHolder Target { get { return m_target.GetObject(m_levels); } }
       public SearchLevels<string> GetSearchLevels() { return m_levels; }
 
       public IEnumerable<IPairModelObject> GetChildren(params int[] types)
       {
-        return m_children.Where(c => types.Contains(c.GetSearchLevels().LastLevelTypeIndex));
+        return m_paths.Where(p => IsUnder(p, m_levels) && types.Contains(p.LastLevelTypeIndex)).Select(p => new PairObj(m_source, m_target, p, m_paths));
       }
     }
 
-    // The pair objects of two models: every path either side has.
-    private static PairObj Pair(ISingleModel source, ISingleModel target, SearchLevels<string> levels)
+    private static CompareStatuses Compare(ISingleModel source, ISingleModel target, SearchLevels<string> levels)
     {
-      IPropertyHolder src = source.GetObject(levels), tgt = target.GetObject(levels);
-      return src == null && tgt == null ? null : new PairObj(levels, src, tgt, null);
+      Obj src = (Obj)source.GetObject(levels), tgt = (Obj)target.GetObject(levels);
+      if (src == null) return tgt == null ? CompareStatuses.None : CompareStatuses.Deleted;
+      return tgt == null ? CompareStatuses.New : src.Script == tgt.Script ? CompareStatuses.Equal : CompareStatuses.Updated;
     }
 
-    private static PairObj Root(Model source, Model target)
-    {
-      var paths = source.Objects.Keys.Union(target.Objects.Keys);
-      return new PairObj(new SearchLevels<string>(0, 1), null, null, paths.Select(p => Pair(source, target, p)).ToList());
-    }
-
+    // Deleted objects are not synchronized unless the user asks.
     public sealed class PairModel : ISinglePairModel
     {
-      public ITreeView<string, PairModelTreeViewNodeContent, PairModelTreeViewNodeOverviewContent> View;
+      private readonly SearchLevels<string>[] m_paths;
 
-      public PairModel(Model source, Model target) { Source = source; Target = target; }
+      public PairModel(Model source, Model target)
+      {
+        Source = source; Target = target;
+        m_paths = source.Objects.Keys.Union(target.Objects.Keys).ToArray();
+      }
 
       public ISingleModel Source { get; private set; }
       public ISingleModel Target { get; private set; }
-      public ITreeView<string, PairModelTreeViewNodeContent, PairModelTreeViewNodeOverviewContent> GetTreeView(ISearchLevelsLocalizer nameResolver) { return View; }
-      public IPairModelObject GetObject(byte treeLevel) { return Root((Model)Source, (Model)Target); }
-      public IPairModelObject FindObject(SearchLevels<string> levels) { return Pair(Source, Target, levels); }
+
+      public ITreeView<string, PairModelTreeViewNodeContent, PairModelTreeViewNodeOverviewContent> GetTreeView(ISearchLevelsLocalizer nameResolver)
+      {
+        return View(m_paths, nameResolver, (p, a) =>
+        {
+          var status = Compare(Source, Target, p);
+          return new PairModelTreeViewNodeContent(status, status == CompareStatuses.Deleted ? SyncStatuses.Empty : SyncStatuses.Sync, status != CompareStatuses.Deleted);
+        }, p => new PairModelTreeViewNodeOverviewContent(Source.GetObject(p), Target.GetObject(p)));
+      }
+
+      public IPairModelObject GetObject(byte treeLevel) { return new PairObj(Source, Target, m_paths.First(p => p.Count == treeLevel - 1), m_paths); }
+      public IPairModelObject FindObject(SearchLevels<string> levels) { return m_paths.Contains(levels) ? new PairObj(Source, Target, levels, m_paths) : null; }
     }
 
-    // Targets that failed to load (null) have no valid index.
+    // Targets that failed to load (null) have no valid index. A node's status is the one of all targets (Unknown if they disagree);
+    // its sync status is the one of the shown target (the view's content argument).
     public sealed class MultiModel : IMultiPairModel
     {
       public readonly Model[] Targets;
-      public ITreeView<string, MultiPairModelTreeViewNodeContent, PairModelTreeViewNodeOverviewContent> View;
+      private readonly SearchLevels<string>[] m_paths;
 
-      public MultiModel(Model source, params Model[] targets) { Source = source; Targets = targets; }
+      public MultiModel(Model source, params Model[] targets)
+      {
+        Source = source; Targets = targets;
+        m_paths = targets.Where(t => t != null).Aggregate((IEnumerable<SearchLevels<string>>)source.Objects.Keys, (all, t) => all.Union(t.Objects.Keys)).ToArray();
+      }
 
       private int[] Valid { get { return Enumerable.Range(0, Targets.Length).Where(i => Targets[i] != null).ToArray(); } }
 
       public ISingleModel Source { get; private set; }
       public ISingleModel GetTarget(int realTargetIndex) { return Targets[realTargetIndex]; }
-      public ITreeView<string, MultiPairModelTreeViewNodeContent, PairModelTreeViewNodeOverviewContent> GetTreeView(ISearchLevelsLocalizer nameResolver) { return View; }
+
+      public ITreeView<string, MultiPairModelTreeViewNodeContent, PairModelTreeViewNodeOverviewContent> GetTreeView(ISearchLevelsLocalizer nameResolver)
+      {
+        return View(m_paths, nameResolver, (p, a) =>
+        {
+          var statuses = Valid.Select(i => Compare(Source, Targets[i], p)).ToArray();
+          var shown = Compare(Source, Targets[(int)a], p);
+          var sync = shown == CompareStatuses.New ? SyncStatuses.Synchronized : shown == CompareStatuses.Deleted ? SyncStatuses.NotSynchronized : SyncStatuses.N_A;
+          return new MultiPairModelTreeViewNodeContent(statuses.Distinct().Count() == 1 ? statuses[0] : CompareStatuses.Unknown, sync, sync == SyncStatuses.Synchronized, statuses);
+        }, p => new PairModelTreeViewNodeOverviewContent(Source.GetObject(p), null));
+      }
+
       public int GetRealTargetIndex(int validTargetIndex) { return validTargetIndex >= 0 && validTargetIndex < Valid.Length ? Valid[validTargetIndex] : -1; }
       public StorageDescriptor GetValidTargetDescriptor(int validTargetIndex) { return GetValidTargetDescriptors()[validTargetIndex]; }
       public StorageDescriptor[] GetValidTargetDescriptors() { return Valid.Select(i => new StorageDescriptor(new StorageIndex(i), Targets[i].FriendlyName)).ToArray(); }
-      public IPairModelObject GetObject(byte treeLevel) { return Root((Model)Source, Targets.First(t => t != null)); }
+      public IPairModelObject GetObject(byte treeLevel) { return new PairObj(Source, Targets[Valid[0]], m_paths.First(p => p.Count == treeLevel - 1), m_paths); }
     }
 
     private static Model Source()
     {
       var m = new Model(V15, "dev");
-      m.Add("create table A", "A", TableType);
-      m.Add("c1 int", "A", TableType, "c1", ColumnType);
-      m.Add("create view V", "V", ViewType);
+      m.Add("create schema", "dbo", S);
+      m.Add("create table A", "dbo", S, "A", T);
+      m.Add("c1 int", "dbo", S, "A", T, "c1", C);
+      m.Add("create view V", "dbo", S, "V", V);
       return m;
     }
 
     private static Model Target(string name, string tableScript)
     {
       var m = new Model(V16, name);
-      m.Add(tableScript, "A", TableType);
+      m.Add("create schema", "dbo", S);
+      m.Add(tableScript, "dbo", S, "A", T);
       return m;
+    }
+
+    private static string Row<TContent>(SelectedRowObject<TContent> row) where TContent : PairModelTreeViewNodeContent
+    {
+      return row.Content.Name + ":" + row.Content.Status + ":" + row.Content.SyncStatus;
+    }
+
+    private static string Count(PairObjectCounter counter)
+    {
+      return counter.Sync + "/" + counter.NoSync + "/" + counter.Selected;
+    }
+
+    [Fact]
+    public void SinglePairViewManagerShowsTheComparison()
+    {
+      var source = Source();
+      source.Add("create table B", "dbo", S, "B", T);
+      var target = Target("prod", "create table A2");
+      target.Add("create view W", "dbo", S, "W", V);
+      target.Add("create view V2", "dbo", S, "V", V);
+      var mgr = new SinglePairModelViewManager(new PairModel(source, target), Platform);
+      mgr.Template = Template;
+      Assert.Same(Template, mgr.Template);
+      Assert.Equal(Platform, mgr.Platform);
+      Assert.Equal("dev>prod", mgr.SourceFriendlyName + ">" + mgr.TargetFriendlyName);
+
+      var view = mgr.GetTreeView();
+      Assert.NotSame(view, mgr.GetTreeView());
+      Assert.Equal(new[] { "dbo.A", "dbo.B", "dbo.V", "dbo.W" }, view.GetItems(view.GetNode(2), true).Select(n => view.GetContent(n).Name));
+      Assert.Equal(new[] { "dbo.A:Updated:Synchronized", "dbo.B:New:Synchronized", "dbo.V:Updated:Synchronized", "dbo.W:Deleted:NotSynchronized" },
+        mgr.GetObjects(2).Select(Row));
+      Assert.False(mgr.GetObjects(2).First().Selected);
+
+      var selected = mgr.GetAllSelectedObjects(2);
+      Assert.Equal(3, selected.Count);
+      Assert.True(selected.Contains(P("dbo", S, "B", T)) && !selected.Contains(P("dbo", S, "W", V)));
+      var overview = mgr.GetOverview(new[] { V }, 2);
+      Assert.Equal(new[] { CompareStatuses.None, CompareStatuses.New, CompareStatuses.Deleted, CompareStatuses.Updated }, overview.Keys);
+      Assert.Equal(new[] { "0/0/0", "1/0/1", "0/0/0", "1/0/1" }, overview.Values.Select(Count));
+      var onlyB = new SelectedObjectCollection();
+      onlyB.Add(new SelectedObject(P("dbo", S, "B", T)));
+      Assert.Equal(new[] { "0/0/0", "1/0/1", "0/1/0", "2/0/0" }, mgr.GetOverview(onlyB, new int[0], 2).Values.Select(Count));
+
+      TreeViewNode<string> node;
+      Assert.True(mgr.TryGetNode(P("dbo", S, "W", V), out node));
+      Assert.False(mgr.CanCheckNode(node));
+      Assert.True(mgr.TryGetNode(P("dbo", S, "A", T), out node) && mgr.CanCheckNode(node));
+      Assert.False(mgr.CanCheckNode(null));
+      Assert.False(mgr.TryGetNode(P("dbo", S, "X", T), out node));
+      Assert.Equal(new[] { P("dbo", S, "A", T), P("dbo", S, "B", T) }, mgr.GetChildren(2, T));
+
+      string src, tgt;
+      mgr.GetObjectScripts(P("dbo", S, "A", T), out src, out tgt);
+      Assert.Equal("create table A -- 15.0|create table A2 -- 16.0", src + "|" + tgt);
+      mgr.GetObjectScripts(P("dbo", S, "W", V), out src, out tgt);
+      Assert.Equal("|create view W -- 16.0", src + "|" + tgt);
+      Assert.Throws<ArgumentNullException>(() => mgr.GetObjectScripts(null, out src, out tgt));
+
+      // the views of each side; the dependencies views get the platform's default template unless one is set
+      Assert.False(mgr.GetSourceView().IsInitialized);
+      var depends = mgr.GetSourceDependenciesView(Platform);
+      Assert.Same(Depends, depends.Template);
+      Assert.Equal(new[] { "dbo.A", "dbo.B" }, depends.GetItems(depends.GetNode(2), false).Select(n => depends.GetContent(n).Name));
+      Assert.Equal(T, depends.GetContent(depends.GetNode(P("dbo", S, "A", T))).TypeIndex);
+      Assert.Null(depends.GetOverviewContent(depends.GetNode(P("dbo", S, "B", T))).Holder.Parent);
+      mgr.DependenciesTemplate = Template;
+      var targetView = mgr.GetTargetDependenciesView(Platform);
+      Assert.Same(Template, targetView.Template);
+      Assert.Equal(new[] { "dbo.A", "dbo.V", "dbo.W" }, targetView.GetItems(targetView.GetNode(2), true).Select(n => targetView.GetContent(n).Name));
+    }
+
+    [Fact]
+    public void MultiPairViewManagerShowsOneTargetAtATime()
+    {
+      var source = Source();
+      var t0 = Target("prod", "create table A");
+      t0.Add("create view V", "dbo", S, "V", V);
+      var t2 = Target("test", "create table A");
+      t2.Add("create view W", "dbo", S, "W", V);
+      IMultiPairModelViewManager mgr = new MultiPairModelViewManager(new MultiModel(source, t0, null, t2), Platform);
+      mgr.Template = Template;
+      Assert.Equal(new[] { "0:prod", "2:test" }, mgr.GetTargetDescriptors().Select(d => d.Index + ":" + d.FriendlyName));
+      Assert.Equal(0, mgr.TargetIndex);
+      Assert.Equal("dev>prod", mgr.SourceFriendlyName + ">" + mgr.TargetFriendlyName);
+
+      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:N_A", "dbo.W:Unknown:N_A" }, mgr.GetObjects(2).Select(Row));
+      Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "0/2/0" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
+      var multi = mgr.GetMultiOverview(null, new int[0], 2);
+      Assert.Equal(new[] { new StorageIndex(0), new StorageIndex(2) }, multi.Keys);
+      Assert.True(multi.Values.All(o => o.Values.All(c => Count(c) == "0/0/0")));
+      string src, tgt;
+      mgr.GetObjectScripts(P("dbo", S, "A", T), out src, out tgt);
+      Assert.Equal("create table A -- 15.0|create table A -- 16.0", src + "|" + tgt);
+
+      // the second valid target is the third one: the view, the scripts and the name follow it
+      mgr.TargetIndex = 1;
+      Assert.Equal(2, mgr.GetRealTargetIndex(1));
+      Assert.Equal("test", mgr.TargetFriendlyName.Name);
+      var rows = mgr.GetObjects(2).ToList();
+      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:Synchronized", "dbo.W:Unknown:NotSynchronized" }, rows.Select(Row));
+      Assert.Equal(new[] { CompareStatuses.New, CompareStatuses.None }, rows[1].Content.TargetStatuses.Skip(1).Concat(rows[2].Content.TargetStatuses.Take(1)));
+      Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "1/1/1" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
+      multi = mgr.GetMultiOverview(mgr.GetAllSelectedObjects(2), new int[0], 2);
+      Assert.Equal("1/0/1", Count(multi[new StorageIndex(0)][CompareStatuses.Equal]));
+      Assert.Equal("1/0/1", Count(multi[new StorageIndex(2)][CompareStatuses.New]));
+      Assert.Equal("0/1/0", Count(multi[new StorageIndex(2)][CompareStatuses.Deleted]));
+      mgr.GetObjectScripts(P("dbo", S, "W", V), out src, out tgt);
+      Assert.Equal("|create view W -- 16.0", src + "|" + tgt);
+      TreeViewNode<string> node;
+      Assert.True(mgr.TryGetNode(P("dbo", S, "V", V), out node) && mgr.CanCheckNode(node));
+      Assert.Equal("dbo.V", mgr.GetTreeView().GetContent(node).Name);
+      Assert.Equal(new[] { P("dbo", S, "V", V), P("dbo", S, "W", V) }, mgr.GetChildren(2, V));
+      mgr.TargetIndex = 5;
+      mgr.GetObjectScripts(P("dbo", S, "A", T), out src, out tgt);
+      Assert.Null(tgt);
     }
 
     [Fact]
     public void ObjectScriptGeneratorsScriptTheObjectOfTheirSide()
     {
       Model source = Source(), target = Target("prod", "create table A2");
-      Assert.Equal("create table A -- 15.0", new ModelObjectScriptGenerator(source).GetScript(P("A", TableType)));
-      Assert.Null(new ModelObjectScriptGenerator(source).GetScript(P("X", TableType)));
+      Assert.Equal("create table A -- 15.0", new ModelObjectScriptGenerator(source).GetScript(P("dbo", S, "A", T)));
+      Assert.Null(new ModelObjectScriptGenerator(source).GetScript(P("dbo", S, "X", T)));
 
       var pair = new PairModel(source, target);
-      Assert.Equal("create view V -- 15.0", new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(P("V", ViewType)));
-      Assert.Null(new SinglePairTargetModelObjectScriptGenerator(pair, V16).GetScript(P("V", ViewType)));
-      Assert.Equal("create table A2 -- 15.0", new SinglePairTargetModelObjectScriptGenerator(pair, V15).GetScript(P("A", TableType)));
-      Assert.Null(new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(P("X", TableType)));
+      Assert.Equal("create view V -- 15.0", new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(P("dbo", S, "V", V)));
+      Assert.Null(new SinglePairTargetModelObjectScriptGenerator(pair, V16).GetScript(P("dbo", S, "V", V)));
+      Assert.Equal("create table A2 -- 15.0", new SinglePairTargetModelObjectScriptGenerator(pair, V15).GetScript(P("dbo", S, "A", T)));
+      Assert.Null(new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(P("dbo", S, "X", T)));
     }
 
     [Fact]
@@ -201,34 +420,34 @@ namespace Quest.Schema.Common.Tests
     {
       var multi = new MultiModel(Source(), Target("prod", "create table A0"), null, Target("test", "create table A2"));
       var target = new MultiPairTargetModelObjectScriptGenerator(multi, null);
-      Assert.Null(target.GetScript(P("A", TableType)));
+      Assert.Null(target.GetScript(P("dbo", S, "A", T)));
       target.TargetIndex = 2;
-      Assert.Equal("create table A2 -- 16.0", target.GetScript(P("A", TableType)));
-      Assert.Equal("create table A -- 15.0", new MultiPairSourceModelObjectScriptGenerator(multi, V15).GetScript(P("A", TableType)));
-      Assert.Equal("create table A -- 16.0", new MultiPairSourceModelObjectScriptGenerator(multi, V16).GetScript(P("A", TableType)));
+      Assert.Equal("create table A2 -- 16.0", target.GetScript(P("dbo", S, "A", T)));
+      Assert.Equal("create table A -- 15.0", new MultiPairSourceModelObjectScriptGenerator(multi, V15).GetScript(P("dbo", S, "A", T)));
+      Assert.Equal("create table A -- 16.0", new MultiPairSourceModelObjectScriptGenerator(multi, V16).GetScript(P("dbo", S, "A", T)));
     }
 
     [Fact]
     public void DependenciesAreFoldedIntoStandaloneObjects()
     {
       var m = Source();
-      m.Add("create proc S", "S", ViewType);
-      Obj a = m.Objects[P("A", TableType)], c1 = m.Objects[P("A", TableType, "c1", ColumnType)];
-      Dependency viewUsesA = new Dependency(a.Levels, P("V", ViewType)), viewUsesC1 = new Dependency(c1.Levels, P("V", ViewType));
-      Dependency procUsesC1 = new Dependency(c1.Levels, P("S", ViewType)), aUsesC1 = new Dependency(c1.Levels, a.Levels);
-      Dependency c1UsesType = new Dependency(P("T", 4, "u", 5), c1.Levels);
+      m.Add("create view S", "dbo", S, "S", V);
+      Obj a = m.Objects[P("dbo", S, "A", T)], c1 = m.Objects[P("dbo", S, "A", T, "c1", C)];
+      Dependency viewUsesA = new Dependency(a.Levels, P("dbo", S, "V", V)), viewUsesC1 = new Dependency(c1.Levels, P("dbo", S, "V", V));
+      Dependency procUsesC1 = new Dependency(c1.Levels, P("dbo", S, "S", V)), aUsesC1 = new Dependency(c1.Levels, a.Levels);
+      Dependency c1UsesType = new Dependency(P("dbo", S, "Ty", T, "u", C), c1.Levels);
       a.UsedBy.Add(viewUsesA);
       c1.UsedBy.AddRange(new[] { viewUsesC1, procUsesC1, aUsesC1 });
       c1.Uses.Add(c1UsesType);
 
       var all = new CommonDependencyManager(m).GetDependencies(a.Levels, DependencyModifiers.UsedBy | DependencyModifiers.Uses | DependencyModifiers.Childrens).ToList();
       Assert.Equal(3, all.Count);
-      var view = all.Single(d => d.Target.Equals(P("V", ViewType)));
+      var view = all.Single(d => d.Target.Equals(P("dbo", S, "V", V)));
       Assert.Equal(a.Levels, view.Source);
       Assert.Equal(new[] { viewUsesA, viewUsesC1 }, view.Dependencies);
-      Assert.Equal(new[] { procUsesC1 }, all.Single(d => d.Target.Equals(P("S", ViewType))).Dependencies);
+      Assert.Equal(new[] { procUsesC1 }, all.Single(d => d.Target.Equals(P("dbo", S, "S", V))).Dependencies);
       var uses = all.Single(d => d.Target.Equals(a.Levels));
-      Assert.Equal(P("T", 4), uses.Source);
+      Assert.Equal(P("dbo", S, "Ty", T), uses.Source);
       Assert.Equal(new[] { c1UsesType }, uses.Dependencies);
 
       var own = new CommonDependencyManager(m).GetDependencies(a.Levels, DependencyModifiers.UsedBy).Single();
@@ -242,11 +461,11 @@ namespace Quest.Schema.Common.Tests
       var links = new DirectLinkCollection<string>();
       Assert.Equal(0, links.Add("A"));
       Assert.Equal(1, links.Add("B"));
-      Assert.Equal(-1, links.AddMissed(P("X", TableType)));
-      Assert.Equal(-2, links.AddMissed(P("Y", TableType)));
-      Assert.Equal(-1, links.AddMissed(P("X", TableType)));
+      Assert.Equal(-1, links.AddMissed(P("dbo", S, "X", T)));
+      Assert.Equal(-2, links.AddMissed(P("dbo", S, "Y", T)));
+      Assert.Equal(-1, links.AddMissed(P("dbo", S, "X", T)));
       Assert.Equal("B", links.Get(1));
-      Assert.Equal(P("Y", TableType), links.GetMissed(-2));
+      Assert.Equal(P("dbo", S, "Y", T), links.GetMissed(-2));
       Assert.Null(links.Get(-1));
       Assert.Null(links.GetMissed(-3));
       links.Remove(0);
