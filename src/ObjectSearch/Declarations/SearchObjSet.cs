@@ -5,7 +5,6 @@ using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.Scripts;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Schema.Common.Interfaces.Types;
-using Quest.Schema.Common.Tree.Composite.FuncObjectSearch;
 
 #endregion
 

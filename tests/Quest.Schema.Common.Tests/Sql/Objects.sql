@@ -1,0 +1,3 @@
+SELECT o.name
+FROM objects o
+ORDER BY o.name

@@ -1,0 +1,4 @@
+SELECT o.name
+FROM objects o
+WHERE o.type = 'U'
+ORDER BY o.name
