@@ -97,7 +97,8 @@ namespace Quest.Schema.Common.Tests
     {
       var types = new ObjectTypeHelper<string>(new TypeInfoDictionary(new[]
       {
-        new TypeInfo("Table", Table), new TypeInfo("View", View), new TypeInfo("TablesAndViews", TablesAndViews, new TypeGroup(Table, View))
+        new TypeInfo(ProviderPlatforms.SqlServer, "Table", Table), new TypeInfo(ProviderPlatforms.SqlServer, "View", View),
+        new TypeInfo(ProviderPlatforms.SqlServer, "TablesAndViews", TablesAndViews, new TypeGroup(Table, View))
       }));
       types.Add(Table, "U");
       types.Add(View, "V");
@@ -164,7 +165,7 @@ namespace Quest.Schema.Common.Tests
 
         Assert.Equal(new[] { "main.Customers.CustomerId:10000", "main.Customers:8000", "main.Orders.OrderId:10000", "main.Orders:8000" },
           Search(v1, context, Instance("%er%", false, Table, Column)));
-        Assert.Contains("WHERE o.type = 'U'\r\n AND (o.name LIKE '%er%' AND o.is_system = 0)", context.Scripts[0]);
+        Assert.Contains("WHERE o.type = 'U'\n\n AND (o.name LIKE '%er%' AND o.is_system = 0)", context.Scripts[0].Replace("\r\n", "\n"));
 
         Assert.Equal(new[] { "main.OrderTotals:C000", "main.Orders:8000" },
           Search(generator.GetSet(V2), context, Instance("Order%", true, TablesAndViews)));
@@ -180,7 +181,7 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal(new[] { Tables }, set.Objects.Where(script => script.IncludeToSearch(byName)).Select(script => script.Index));
 
       byName.Options.SearchTextOption = SearchOptions.SearchInDeclaration;
-      Assert.Empty(set.Objects.Where(script => script.IncludeToSearch(byName)));
+      Assert.DoesNotContain(set.Objects, script => script.IncludeToSearch(byName));
 
       using (var context = new SqliteSearchContext())
       {
