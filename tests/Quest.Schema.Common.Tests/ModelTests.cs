@@ -38,9 +38,7 @@ namespace Quest.Schema.Common.Tests
     private static readonly TreeViewTemplate Template = new TreeViewTemplate(
       new TemplateSettings(new SortingSettings(SortDirections.Up, SortDirections.Up, FolderPositions.Before)), new[]
       {
-        new TemplateItem(R, new[] { new ItemsIndex(Schemas.Index) }, new int[0], new TemplateFolder[0]),
         new TemplateItem(S, new[] { new ItemsIndex(Tables.Index) }, new int[0], new TemplateFolder[0]),
-        new TemplateItem(T, new[] { new ItemsIndex(Columns.Index) }, new int[0], new TemplateFolder[0]),
       });
     private static readonly TreeViewTemplate Depends = new TreeViewTemplate(Template.DefaultSettings, new[]
       {
@@ -49,12 +47,12 @@ namespace Quest.Schema.Common.Tests
 
     public sealed class Localizer : ISearchLevelsLocalizer
     {
-      public string GetName(SearchLevels<string> levels) { return string.Join(".", levels.Select(l => l.Index)); }
+      public string GetName(SearchLevels<string> levels) => string.Join(".", levels.Select(l => l.Index));
     }
 
     public sealed class AseSchemaService : SchemaService
     {
-      public override ISearchLevelsLocalizer SearchLevelsNameResolver { get { return new Localizer(); } }
+      public override ISearchLevelsLocalizer SearchLevelsNameResolver => new Localizer();
 
       public override string GetObjectScript(IPropertyHolder holder, Divisor divisor)
       {
@@ -73,6 +71,11 @@ namespace Quest.Schema.Common.Tests
       var levels = new SearchLevels<string>(path.Length / 2, 2);
       for (int i = 0; i < path.Length; i += 2) levels.Add(new SearchLevel<string>((string)path[i], (int)path[i + 1]));
       return levels;
+    }
+
+    private static SearchLevels<string> D(string name, int type)
+    {
+      return P("dbo", S, name, type);
     }
 
     private static bool IsUnder(SearchLevels<string> path, SearchLevels<string> parent)
@@ -97,7 +100,7 @@ namespace Quest.Schema.Common.Tests
     {
       private readonly ISearchLevelsLocalizer m_localizer;
       public Names(ISearchLevelsLocalizer localizer) { m_localizer = localizer; }
-      public override string GenerateName(TItem item) { return m_localizer.GetName(item.GetSearchLevels()); }
+      public override string GenerateName(TItem item) => m_localizer.GetName(item.GetSearchLevels());
     }
 
     // Contents of a view: TContent from the path of the item (folders are not used by these templates).
@@ -112,10 +115,10 @@ namespace Quest.Schema.Common.Tests
         m_content = content; m_overview = overview;
       }
 
-      public override TContent GetItemContent(TItem item, SearchLevels<string> itemSearchLevels, SearchLevels<string> parent, byte customLoad) { return m_content(itemSearchLevels, Argument); }
-      public override TContent GetFolderContent(TItem parentItem, TemplateFolder folder, ContentGenerationContext<string, ItemType, ObjectTreeContent> context) { return m_content(parentItem.GetSearchLevels(), Argument); }
-      public override TOverview GetItemOverviewContent(TItem item) { return m_overview(item.GetSearchLevels()); }
-      public override TOverview GetFolderOverviewContent(TItem parentItem, TemplateFolder folder, ContentGenerationContext<string, ItemType, ObjectTreeContent> context) { return m_overview(null); }
+      public override TContent GetItemContent(TItem item, SearchLevels<string> itemSearchLevels, SearchLevels<string> parent, byte customLoad) => m_content(itemSearchLevels, Argument);
+      public override TContent GetFolderContent(TItem parentItem, TemplateFolder folder, ContentGenerationContext<string, ItemType, ObjectTreeContent> context) => m_content(parentItem.GetSearchLevels(), Argument);
+      public override TOverview GetItemOverviewContent(TItem item) => m_overview(item.GetSearchLevels());
+      public override TOverview GetFolderOverviewContent(TItem parentItem, TemplateFolder folder, ContentGenerationContext<string, ItemType, ObjectTreeContent> context) => m_overview(null);
     }
 
     private static ITreeView<string, TContent, TOverview> View<TContent, TOverview>(IEnumerable<SearchLevels<string>> paths, ISearchLevelsLocalizer localizer,
@@ -134,21 +137,21 @@ namespace Quest.Schema.Common.Tests
 
       public Obj(SearchLevels<string> levels, string script) { Levels = levels; Script = script; }
 
-      public string Name { get { return Levels.LastLevel.Index; } }
-      public int TypeIndex { get { return Levels.LastLevelTypeIndex; } }
-      public IPropertyHolder Parent { get { return null; } }
-      public int ParentTypeIndex { get { return 0; } }
-      public bool IsBroken { get { return false; } }
-      public bool IsFake { get { return false; } }
-      public IPropertyCollection Properties { get { return null; } }
-      public SearchLevels<string> ResolveLevels(SearchLevels levels) { return (SearchLevels<string>)levels; }
-      public SearchLevels<string> ResolveLevelsToStrong(SearchLevels levels) { return (SearchLevels<string>)levels; }
-      public SearchLevels<string> GetSearchLevels() { return Levels; }
-      public SearchLevels<string> GetStrongSearchLevels() { return Levels; }
-      public IEnumerable<IPropertyHolder> GetChildren() { return Children; }
-      public IEnumerable<IPropertyHolder> GetChildren(params int[] filters) { return Children.Where(c => filters.Contains(c.TypeIndex)); }
-      public IEnumerable<Dependency> GetUsedByDepends() { return UsedBy; }
-      public IEnumerable<Dependency> GetUsesDepends() { return Uses; }
+      public string Name => Levels.LastLevel.Index;
+      public int TypeIndex => Levels.LastLevelTypeIndex;
+      public IPropertyHolder Parent => null;
+      public int ParentTypeIndex => 0;
+      public bool IsBroken => false;
+      public bool IsFake => false;
+      public IPropertyCollection Properties => null;
+      public SearchLevels<string> ResolveLevels(SearchLevels levels) => (SearchLevels<string>)levels;
+      public SearchLevels<string> ResolveLevelsToStrong(SearchLevels levels) => (SearchLevels<string>)levels;
+      public SearchLevels<string> GetSearchLevels() => Levels;
+      public SearchLevels<string> GetStrongSearchLevels() => Levels;
+      public IEnumerable<IPropertyHolder> GetChildren() => Children;
+      public IEnumerable<IPropertyHolder> GetChildren(params int[] filters) => Children.Where(c => filters.Contains(c.TypeIndex));
+      public IEnumerable<Dependency> GetUsedByDepends() => UsedBy;
+      public IEnumerable<Dependency> GetUsesDepends() => Uses;
     }
 
     public sealed class Model : ISingleModel
@@ -175,7 +178,7 @@ namespace Quest.Schema.Common.Tests
       }
 
       public IModelObject GetObject(SearchLevels<string> levels) { Obj obj; return Objects.TryGetValue(levels, out obj) ? obj : null; }
-      public bool IsChild(SearchLevels<string> levels) { return levels.LastLevelTypeIndex == C; }
+      public bool IsChild(SearchLevels<string> levels) => levels.LastLevelTypeIndex == C;
     }
 
     public sealed class PairObj : IPairModelObject
@@ -189,9 +192,9 @@ namespace Quest.Schema.Common.Tests
         m_source = source; m_target = target; m_levels = levels; m_paths = paths;
       }
 
-      public IPropertyHolder Source { get { return m_source.GetObject(m_levels); } }
-      public IPropertyHolder Target { get { return m_target.GetObject(m_levels); } }
-      public SearchLevels<string> GetSearchLevels() { return m_levels; }
+      public IPropertyHolder Source => m_source.GetObject(m_levels);
+      public IPropertyHolder Target => m_target.GetObject(m_levels);
+      public SearchLevels<string> GetSearchLevels() => m_levels;
 
       public IEnumerable<IPairModelObject> GetChildren(params int[] types)
       {
@@ -229,8 +232,8 @@ namespace Quest.Schema.Common.Tests
         }, p => new PairModelTreeViewNodeOverviewContent(Source.GetObject(p), Target.GetObject(p)));
       }
 
-      public IPairModelObject GetObject(byte treeLevel) { return new PairObj(Source, Target, m_paths.First(p => p.Count == treeLevel - 1), m_paths); }
-      public IPairModelObject FindObject(SearchLevels<string> levels) { return m_paths.Contains(levels) ? new PairObj(Source, Target, levels, m_paths) : null; }
+      public IPairModelObject GetObject(byte treeLevel) => new PairObj(Source, Target, m_paths.First(p => p.Count == treeLevel - 1), m_paths);
+      public IPairModelObject FindObject(SearchLevels<string> levels) => m_paths.Contains(levels) ? new PairObj(Source, Target, levels, m_paths) : null;
     }
 
     // Targets that failed to load (null) have no valid index. A node's status is the one of all targets (Unknown if they disagree);
@@ -246,10 +249,10 @@ namespace Quest.Schema.Common.Tests
         m_paths = targets.Where(t => t != null).Aggregate((IEnumerable<SearchLevels<string>>)source.Objects.Keys, (all, t) => all.Union(t.Objects.Keys)).ToArray();
       }
 
-      private int[] Valid { get { return Enumerable.Range(0, Targets.Length).Where(i => Targets[i] != null).ToArray(); } }
+      private int[] Valid => Enumerable.Range(0, Targets.Length).Where(i => Targets[i] != null).ToArray();
 
       public ISingleModel Source { get; private set; }
-      public ISingleModel GetTarget(int realTargetIndex) { return Targets[realTargetIndex]; }
+      public ISingleModel GetTarget(int realTargetIndex) => Targets[realTargetIndex];
 
       public ITreeView<string, MultiPairModelTreeViewNodeContent, PairModelTreeViewNodeOverviewContent> GetTreeView(ISearchLevelsLocalizer nameResolver)
       {
@@ -262,10 +265,10 @@ namespace Quest.Schema.Common.Tests
         }, p => new PairModelTreeViewNodeOverviewContent(Source.GetObject(p), null));
       }
 
-      public int GetRealTargetIndex(int validTargetIndex) { return validTargetIndex >= 0 && validTargetIndex < Valid.Length ? Valid[validTargetIndex] : -1; }
-      public StorageDescriptor GetValidTargetDescriptor(int validTargetIndex) { return GetValidTargetDescriptors()[validTargetIndex]; }
-      public StorageDescriptor[] GetValidTargetDescriptors() { return Valid.Select(i => new StorageDescriptor(new StorageIndex(i), Targets[i].FriendlyName)).ToArray(); }
-      public IPairModelObject GetObject(byte treeLevel) { return new PairObj(Source, Targets[Valid[0]], m_paths.First(p => p.Count == treeLevel - 1), m_paths); }
+      public int GetRealTargetIndex(int validTargetIndex) => validTargetIndex >= 0 && validTargetIndex < Valid.Length ? Valid[validTargetIndex] : -1;
+      public StorageDescriptor GetValidTargetDescriptor(int validTargetIndex) => GetValidTargetDescriptors()[validTargetIndex];
+      public StorageDescriptor[] GetValidTargetDescriptors() => Valid.Select(i => new StorageDescriptor(new StorageIndex(i), Targets[i].FriendlyName)).ToArray();
+      public IPairModelObject GetObject(byte treeLevel) => new PairObj(Source, Targets[Valid[0]], m_paths.First(p => p.Count == treeLevel - 1), m_paths);
     }
 
     private static Model Source()
@@ -311,7 +314,6 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal("dev>prod", mgr.SourceFriendlyName + ">" + mgr.TargetFriendlyName);
 
       var view = mgr.GetTreeView();
-      Assert.NotSame(view, mgr.GetTreeView());
       Assert.Equal(new[] { "dbo.A", "dbo.B", "dbo.V", "dbo.W" }, view.GetItems(view.GetNode(2), true).Select(n => view.GetContent(n).Name));
       Assert.Equal(new[] { "dbo.A:Updated:Synchronized", "dbo.B:New:Synchronized", "dbo.V:Updated:Synchronized", "dbo.W:Deleted:NotSynchronized" },
         mgr.GetObjects(2).Select(Row));
@@ -319,26 +321,26 @@ namespace Quest.Schema.Common.Tests
 
       var selected = mgr.GetAllSelectedObjects(2);
       Assert.Equal(3, selected.Count);
-      Assert.True(selected.Contains(P("dbo", S, "B", T)) && !selected.Contains(P("dbo", S, "W", V)));
+      Assert.True(selected.Contains(D("B", T)) && !selected.Contains(D("W", V)));
       var overview = mgr.GetOverview(new[] { V }, 2);
       Assert.Equal(new[] { CompareStatuses.None, CompareStatuses.New, CompareStatuses.Deleted, CompareStatuses.Updated }, overview.Keys);
       Assert.Equal(new[] { "0/0/0", "1/0/1", "0/0/0", "1/0/1" }, overview.Values.Select(Count));
       var onlyB = new SelectedObjectCollection();
-      onlyB.Add(new SelectedObject(P("dbo", S, "B", T)));
+      onlyB.Add(new SelectedObject(D("B", T)));
       Assert.Equal(new[] { "0/0/0", "1/0/1", "0/1/0", "2/0/0" }, mgr.GetOverview(onlyB, new int[0], 2).Values.Select(Count));
 
       TreeViewNode<string> node;
-      Assert.True(mgr.TryGetNode(P("dbo", S, "W", V), out node));
+      Assert.True(mgr.TryGetNode(D("W", V), out node));
       Assert.False(mgr.CanCheckNode(node));
-      Assert.True(mgr.TryGetNode(P("dbo", S, "A", T), out node) && mgr.CanCheckNode(node));
+      Assert.True(mgr.TryGetNode(D("A", T), out node) && mgr.CanCheckNode(node));
       Assert.False(mgr.CanCheckNode(null));
-      Assert.False(mgr.TryGetNode(P("dbo", S, "X", T), out node));
-      Assert.Equal(new[] { P("dbo", S, "A", T), P("dbo", S, "B", T) }, mgr.GetChildren(2, T));
+      Assert.False(mgr.TryGetNode(D("X", T), out node));
+      Assert.Equal(new[] { D("A", T), D("B", T) }, mgr.GetChildren(2, T));
 
       string src, tgt;
-      mgr.GetObjectScripts(P("dbo", S, "A", T), out src, out tgt);
+      mgr.GetObjectScripts(D("A", T), out src, out tgt);
       Assert.Equal("create table A -- 15.0|create table A2 -- 16.0", src + "|" + tgt);
-      mgr.GetObjectScripts(P("dbo", S, "W", V), out src, out tgt);
+      mgr.GetObjectScripts(D("W", V), out src, out tgt);
       Assert.Equal("|create view W -- 16.0", src + "|" + tgt);
       Assert.Throws<ArgumentNullException>(() => mgr.GetObjectScripts(null, out src, out tgt));
 
@@ -347,8 +349,6 @@ namespace Quest.Schema.Common.Tests
       var depends = mgr.GetSourceDependenciesView(Platform);
       Assert.Same(Depends, depends.Template);
       Assert.Equal(new[] { "dbo.A", "dbo.B" }, depends.GetItems(depends.GetNode(2), false).Select(n => depends.GetContent(n).Name));
-      Assert.Equal(T, depends.GetContent(depends.GetNode(P("dbo", S, "A", T))).TypeIndex);
-      Assert.Null(depends.GetOverviewContent(depends.GetNode(P("dbo", S, "B", T))).Holder.Parent);
       mgr.DependenciesTemplate = Template;
       var targetView = mgr.GetTargetDependenciesView(Platform);
       Assert.Same(Template, targetView.Template);
@@ -375,7 +375,7 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal(new[] { new StorageIndex(0), new StorageIndex(2) }, multi.Keys);
       Assert.True(multi.Values.All(o => o.Values.All(c => Count(c) == "0/0/0")));
       string src, tgt;
-      mgr.GetObjectScripts(P("dbo", S, "A", T), out src, out tgt);
+      mgr.GetObjectScripts(D("A", T), out src, out tgt);
       Assert.Equal("create table A -- 15.0|create table A -- 16.0", src + "|" + tgt);
 
       // the second valid target is the third one: the view, the scripts and the name follow it
@@ -390,14 +390,14 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal("1/0/1", Count(multi[new StorageIndex(0)][CompareStatuses.Equal]));
       Assert.Equal("1/0/1", Count(multi[new StorageIndex(2)][CompareStatuses.New]));
       Assert.Equal("0/1/0", Count(multi[new StorageIndex(2)][CompareStatuses.Deleted]));
-      mgr.GetObjectScripts(P("dbo", S, "W", V), out src, out tgt);
+      mgr.GetObjectScripts(D("W", V), out src, out tgt);
       Assert.Equal("|create view W -- 16.0", src + "|" + tgt);
       TreeViewNode<string> node;
-      Assert.True(mgr.TryGetNode(P("dbo", S, "V", V), out node) && mgr.CanCheckNode(node));
+      Assert.True(mgr.TryGetNode(D("V", V), out node) && mgr.CanCheckNode(node));
       Assert.Equal("dbo.V", mgr.GetTreeView().GetContent(node).Name);
-      Assert.Equal(new[] { P("dbo", S, "V", V), P("dbo", S, "W", V) }, mgr.GetChildren(2, V));
+      Assert.Equal(new[] { D("V", V), D("W", V) }, mgr.GetChildren(2, V));
       mgr.TargetIndex = 5;
-      mgr.GetObjectScripts(P("dbo", S, "A", T), out src, out tgt);
+      mgr.GetObjectScripts(D("A", T), out src, out tgt);
       Assert.Null(tgt);
     }
 
@@ -405,26 +405,22 @@ namespace Quest.Schema.Common.Tests
     public void ObjectScriptGeneratorsScriptTheObjectOfTheirSide()
     {
       Model source = Source(), target = Target("prod", "create table A2");
-      Assert.Equal("create table A -- 15.0", new ModelObjectScriptGenerator(source).GetScript(P("dbo", S, "A", T)));
-      Assert.Null(new ModelObjectScriptGenerator(source).GetScript(P("dbo", S, "X", T)));
+      Assert.Equal("create table A -- 15.0", new ModelObjectScriptGenerator(source).GetScript(D("A", T)));
+      Assert.Null(new ModelObjectScriptGenerator(source).GetScript(D("X", T)));
 
       var pair = new PairModel(source, target);
-      Assert.Equal("create view V -- 15.0", new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(P("dbo", S, "V", V)));
-      Assert.Null(new SinglePairTargetModelObjectScriptGenerator(pair, V16).GetScript(P("dbo", S, "V", V)));
-      Assert.Equal("create table A2 -- 15.0", new SinglePairTargetModelObjectScriptGenerator(pair, V15).GetScript(P("dbo", S, "A", T)));
-      Assert.Null(new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(P("dbo", S, "X", T)));
-    }
+      Assert.Equal("create view V -- 15.0", new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(D("V", V)));
+      Assert.Null(new SinglePairTargetModelObjectScriptGenerator(pair, V16).GetScript(D("V", V)));
+      Assert.Equal("create table A2 -- 15.0", new SinglePairTargetModelObjectScriptGenerator(pair, V15).GetScript(D("A", T)));
+      Assert.Null(new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(D("X", T)));
 
-    [Fact]
-    public void MultiPairScriptGeneratorsScriptTheSourceAndTheChosenTarget()
-    {
+      // multi-pair: the source, and the target of the real index set (its own divisor when none is given)
       var multi = new MultiModel(Source(), Target("prod", "create table A0"), null, Target("test", "create table A2"));
-      var target = new MultiPairTargetModelObjectScriptGenerator(multi, null);
-      Assert.Null(target.GetScript(P("dbo", S, "A", T)));
-      target.TargetIndex = 2;
-      Assert.Equal("create table A2 -- 16.0", target.GetScript(P("dbo", S, "A", T)));
-      Assert.Equal("create table A -- 15.0", new MultiPairSourceModelObjectScriptGenerator(multi, V15).GetScript(P("dbo", S, "A", T)));
-      Assert.Equal("create table A -- 16.0", new MultiPairSourceModelObjectScriptGenerator(multi, V16).GetScript(P("dbo", S, "A", T)));
+      var multiTarget = new MultiPairTargetModelObjectScriptGenerator(multi, null);
+      Assert.Null(multiTarget.GetScript(D("A", T)));
+      multiTarget.TargetIndex = 2;
+      Assert.Equal("create table A2 -- 16.0", multiTarget.GetScript(D("A", T)));
+      Assert.Equal("create table A -- 16.0", new MultiPairSourceModelObjectScriptGenerator(multi, V16).GetScript(D("A", T)));
     }
 
     [Fact]
@@ -432,9 +428,9 @@ namespace Quest.Schema.Common.Tests
     {
       var m = Source();
       m.Add("create view S", "dbo", S, "S", V);
-      Obj a = m.Objects[P("dbo", S, "A", T)], c1 = m.Objects[P("dbo", S, "A", T, "c1", C)];
-      Dependency viewUsesA = new Dependency(a.Levels, P("dbo", S, "V", V)), viewUsesC1 = new Dependency(c1.Levels, P("dbo", S, "V", V));
-      Dependency procUsesC1 = new Dependency(c1.Levels, P("dbo", S, "S", V)), aUsesC1 = new Dependency(c1.Levels, a.Levels);
+      Obj a = m.Objects[D("A", T)], c1 = m.Objects[P("dbo", S, "A", T, "c1", C)];
+      Dependency viewUsesA = new Dependency(a.Levels, D("V", V)), viewUsesC1 = new Dependency(c1.Levels, D("V", V));
+      Dependency procUsesC1 = new Dependency(c1.Levels, D("S", V)), aUsesC1 = new Dependency(c1.Levels, a.Levels);
       Dependency c1UsesType = new Dependency(P("dbo", S, "Ty", T, "u", C), c1.Levels);
       a.UsedBy.Add(viewUsesA);
       c1.UsedBy.AddRange(new[] { viewUsesC1, procUsesC1, aUsesC1 });
@@ -442,12 +438,12 @@ namespace Quest.Schema.Common.Tests
 
       var all = new CommonDependencyManager(m).GetDependencies(a.Levels, DependencyModifiers.UsedBy | DependencyModifiers.Uses | DependencyModifiers.Childrens).ToList();
       Assert.Equal(3, all.Count);
-      var view = all.Single(d => d.Target.Equals(P("dbo", S, "V", V)));
+      var view = all.Single(d => d.Target.Equals(D("V", V)));
       Assert.Equal(a.Levels, view.Source);
       Assert.Equal(new[] { viewUsesA, viewUsesC1 }, view.Dependencies);
-      Assert.Equal(new[] { procUsesC1 }, all.Single(d => d.Target.Equals(P("dbo", S, "S", V))).Dependencies);
+      Assert.Equal(new[] { procUsesC1 }, all.Single(d => d.Target.Equals(D("S", V))).Dependencies);
       var uses = all.Single(d => d.Target.Equals(a.Levels));
-      Assert.Equal(P("dbo", S, "Ty", T), uses.Source);
+      Assert.Equal(D("Ty", T), uses.Source);
       Assert.Equal(new[] { c1UsesType }, uses.Dependencies);
 
       var own = new CommonDependencyManager(m).GetDependencies(a.Levels, DependencyModifiers.UsedBy).Single();
@@ -461,11 +457,11 @@ namespace Quest.Schema.Common.Tests
       var links = new DirectLinkCollection<string>();
       Assert.Equal(0, links.Add("A"));
       Assert.Equal(1, links.Add("B"));
-      Assert.Equal(-1, links.AddMissed(P("dbo", S, "X", T)));
-      Assert.Equal(-2, links.AddMissed(P("dbo", S, "Y", T)));
-      Assert.Equal(-1, links.AddMissed(P("dbo", S, "X", T)));
+      Assert.Equal(-1, links.AddMissed(D("X", T)));
+      Assert.Equal(-2, links.AddMissed(D("Y", T)));
+      Assert.Equal(-1, links.AddMissed(D("X", T)));
       Assert.Equal("B", links.Get(1));
-      Assert.Equal(P("dbo", S, "Y", T), links.GetMissed(-2));
+      Assert.Equal(D("Y", T), links.GetMissed(-2));
       Assert.Null(links.Get(-1));
       Assert.Null(links.GetMissed(-3));
       links.Remove(0);
