@@ -6,6 +6,7 @@ using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.ObjectProperties.PropertyValues;
 using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
+using Quest.Schema.Common.Tree.Base;
 using Quest.Shared.Diagnostics.Documentation.Attributes;
 
 namespace Quest.Schema.Common.ObjectProperties.Properties.Model

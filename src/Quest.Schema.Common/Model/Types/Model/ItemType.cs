@@ -1,8 +1,10 @@
 namespace Quest.Schema.Common.Types.Model
 {
+  using Actions.Declarations.Base.Concrete;
   using Quest.Schema.Common.Interfaces.Tree.Groups;
   using Quest.Schema.Common.Interfaces.Types;
   using Quest.Schema.Common.Interfaces.Viewer.Template.Editor;
+  using Properties.BaseForModelAndActions;
   using Quest.Shared;
   using Quest.Shared.Collections;
   using System;

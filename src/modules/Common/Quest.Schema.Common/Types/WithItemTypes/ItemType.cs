@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Types;
+using Quest.Schema.Common.ObjectProperties.Properties.BaseForModelAndActions;
 using Quest.Shared.Diagnostics.Documentation.Attributes;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Base;
