@@ -11,7 +11,7 @@ using Quest.Shared.Reflection;
 namespace Quest.Schema.Common.Base
 {
     [DebuggerTypeProxy(typeof(SetGeneratorBase<,,,,,>.DebugView))]
-    [DebuggerDisplay("Common objects count:{m_commonMainTypes.Count}")]
+    [DebuggerDisplay("Common objects count:{m_commonObjects.Count}")]
     public abstract class SetGeneratorBase<TDvsr, TSet, TIndex, TCommonObject, TObject, TContext> : ISetGenerator<TDvsr, TIndex, TObject>, ICommonObjectContainer<TDvsr, TIndex>, ISetGenerator
         where TDvsr : Divisor
         where TSet : Set<TIndex, TObject>, new()
