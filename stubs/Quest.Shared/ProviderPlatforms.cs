@@ -9,9 +9,7 @@ namespace Quest.Shared
         Unknown = 0,
         Oracle,
         SqlServer,
-        MySql,
         SybaseASE,
-        SybaseSA,
-        DB2
+        SybaseSA
     }
 }
