@@ -16,7 +16,6 @@ namespace Quest.Schema.Common.Interfaces.Actions.Storages
 
     /// <summary>
     /// Storage of values TValue by key; the layers below give TIValue; a module edits a key through TEditable
-    /// and puts a whole TRaw
     /// </summary>
     public abstract class ManageStorage<TKey, TValue, TIValue, TRaw, TEditable> : ManageStorage
     {
@@ -37,14 +36,6 @@ namespace Quest.Schema.Common.Interfaces.Actions.Storages
             get { return m_newValues; }
         }
 
-        /// <summary>
-        /// Values of the layers below; null when there are none
-        /// </summary>
-        public IDictionaryContainer<TKey, TIValue> PreviousValues
-        {
-            get { return m_previousValues; }
-        }
-
         public override bool CanEdit
         {
             get { return m_newValues != null; }
@@ -58,12 +49,6 @@ namespace Quest.Schema.Common.Interfaces.Actions.Storages
             return CreateEditable(key, previous);
         }
 
-        public void SetValue(TKey key, TRaw value)
-        {
-            CheckCanEdit();
-            m_newValues.SetValue(key, CreateValue(value));
-        }
-
         protected void CheckCanEdit()
         {
             if (!CanEdit)
@@ -71,7 +56,5 @@ namespace Quest.Schema.Common.Interfaces.Actions.Storages
         }
 
         protected abstract TEditable CreateEditable(TKey key, TIValue previous);
-
-        protected abstract TValue CreateValue(TRaw value);
     }
 }

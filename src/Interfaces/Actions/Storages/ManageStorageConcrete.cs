@@ -16,12 +16,11 @@ namespace Quest.Schema.Common.Interfaces.Actions.Storages
             TValue value;
             if (NewValues == null || !NewValues.TryGetValue(key, out value))
                 value = previous;
-            return new EditableObject<TValue>(value, newValue => SetValue(key, newValue));
-        }
-
-        protected override TValue CreateValue(TValue value)
-        {
-            return value;
+            return new EditableObject<TValue>(value, newValue =>
+            {
+                CheckCanEdit();
+                NewValues.SetValue(key, newValue);
+            });
         }
     }
 }

@@ -17,11 +17,6 @@ namespace Quest.Schema.Common.Interfaces.Actions.Storages
             return new EditableMessageList<TKey>(key, previous, () => GetNewList(key));
         }
 
-        protected override MessageList CreateValue(MessageList value)
-        {
-            return value;
-        }
-
         private MessageList GetNewList(TKey key)
         {
             CheckCanEdit();
