@@ -1,5 +1,4 @@
 // Stand-in for Quest.Shared (the maker's utility library): Quest.Shared.Data.NameEscapeResolver.
-using System;
 using System.Text.RegularExpressions;
 
 namespace Quest.Shared.Data
@@ -22,10 +21,6 @@ namespace Quest.Shared.Data
 
         public string GetName(string name)
         {
-            if (name == null)
-            {
-                throw new ArgumentNullException(nameof(name));
-            }
             if (ms_regular.IsMatch(name))
             {
                 return name;

@@ -19,10 +19,7 @@ namespace Quest.Shared.Serialization
             var attribute = type.GetCustomAttribute<SerializableFormatterAttribute>(false);
             if (attribute == null)
                 throw new InvalidOperationException(string.Format("Type '{0}' has no serializable formatter", type));
-            var formatterType = attribute.FormatterType;
-            if (formatterType.IsGenericTypeDefinition)
-                formatterType = formatterType.MakeGenericType(type.GetGenericArguments());
-            return Activator.CreateInstance(formatterType, true);
+            return Activator.CreateInstance(attribute.FormatterType, true);
         }
     }
 }
