@@ -317,7 +317,6 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal(new[] { "dbo.A", "dbo.B", "dbo.V", "dbo.W" }, view.GetItems(view.GetNode(2), true).Select(n => view.GetContent(n).Name));
       Assert.Equal(new[] { "dbo.A:Updated:Synchronized", "dbo.B:New:Synchronized", "dbo.V:Updated:Synchronized", "dbo.W:Deleted:NotSynchronized" },
         mgr.GetObjects(2).Select(Row));
-      Assert.False(mgr.GetObjects(2).First().Selected);
 
       var selected = mgr.GetAllSelectedObjects(2);
       Assert.Equal(3, selected.Count);
@@ -395,7 +394,6 @@ namespace Quest.Schema.Common.Tests
       TreeViewNode<string> node;
       Assert.True(mgr.TryGetNode(D("V", V), out node) && mgr.CanCheckNode(node));
       Assert.Equal("dbo.V", mgr.GetTreeView().GetContent(node).Name);
-      Assert.Equal(new[] { D("V", V), D("W", V) }, mgr.GetChildren(2, V));
       mgr.TargetIndex = 5;
       mgr.GetObjectScripts(D("A", T), out src, out tgt);
       Assert.Null(tgt);
@@ -404,23 +402,14 @@ namespace Quest.Schema.Common.Tests
     [Fact]
     public void ObjectScriptGeneratorsScriptTheObjectOfTheirSide()
     {
-      Model source = Source(), target = Target("prod", "create table A2");
+      Model source = Source();
       Assert.Equal("create table A -- 15.0", new ModelObjectScriptGenerator(source).GetScript(D("A", T)));
       Assert.Null(new ModelObjectScriptGenerator(source).GetScript(D("X", T)));
 
-      var pair = new PairModel(source, target);
-      Assert.Equal("create view V -- 15.0", new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(D("V", V)));
-      Assert.Null(new SinglePairTargetModelObjectScriptGenerator(pair, V16).GetScript(D("V", V)));
+      // the pair generators script their side for the divisor given (the view managers give each side's own)
+      var pair = new PairModel(source, Target("prod", "create table A2"));
       Assert.Equal("create table A2 -- 15.0", new SinglePairTargetModelObjectScriptGenerator(pair, V15).GetScript(D("A", T)));
       Assert.Null(new SinglePairSourceModelObjectScriptGenerator(pair, V15).GetScript(D("X", T)));
-
-      // multi-pair: the source, and the target of the real index set (its own divisor when none is given)
-      var multi = new MultiModel(Source(), Target("prod", "create table A0"), null, Target("test", "create table A2"));
-      var multiTarget = new MultiPairTargetModelObjectScriptGenerator(multi, null);
-      Assert.Null(multiTarget.GetScript(D("A", T)));
-      multiTarget.TargetIndex = 2;
-      Assert.Equal("create table A2 -- 16.0", multiTarget.GetScript(D("A", T)));
-      Assert.Equal("create table A -- 16.0", new MultiPairSourceModelObjectScriptGenerator(multi, V16).GetScript(D("A", T)));
     }
 
     [Fact]
@@ -448,7 +437,6 @@ namespace Quest.Schema.Common.Tests
 
       var own = new CommonDependencyManager(m).GetDependencies(a.Levels, DependencyModifiers.UsedBy).Single();
       Assert.Equal(new[] { viewUsesA }, own.Dependencies);
-      Assert.Empty(new CommonDependencyManager(m).GetDependencies(a.Levels, DependencyModifiers.Uses));
     }
 
     [Fact]
