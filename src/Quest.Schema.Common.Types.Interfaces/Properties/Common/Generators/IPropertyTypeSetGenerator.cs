@@ -3,7 +3,7 @@ using Quest.Schema.Common.Interfaces.Types;
 
 namespace Quest.Schema.Common.Types.Interfaces.Properties.Common.Generators
 {
-    public interface IPropertyTypeSetGenerator<TDvsr>
+    public partial interface IPropertyTypeSetGenerator<TDvsr>
     {
         IPropertyCommonContainer<TDvsr> GetMainTypeSetter(TypeInfo info);
     }
