@@ -40,7 +40,6 @@ namespace Quest.Shared.Diagnostics.Documentation.Attributes
     /// </summary>
     public enum DocImageForAnchor
     {
-        TypeAnchor,
         TypeInfoAnchor
     }
 
