@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using Quest.Schema.Common.Interfaces.ObjectProperties;
 using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.Types.Common;
+using Quest.Schema.Common.Types.Interfaces.Properties.Common.Generators;
 
 namespace Quest.Schema.Common.Types
 {

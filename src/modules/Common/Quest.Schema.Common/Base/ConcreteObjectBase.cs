@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces;
+using Quest.Schema.Common.Interfaces.Types;
 
 namespace Quest.Schema.Common.Base
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Tree.Groups;
 using Quest.Schema.Common.Interfaces.Types;
+using Quest.Schema.Common.Interfaces.Viewer.Template;
 using Quest.Schema.Common.Interfaces.Viewer.Template.Editor;
 using Quest.Schema.Common.Types.WithItemTypes;
 using Quest.Shared.Collections;
