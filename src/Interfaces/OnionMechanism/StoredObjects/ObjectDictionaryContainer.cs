@@ -47,7 +47,7 @@ namespace Quest.Schema.Common.Interfaces.OnionMechanism.StoredObjects
     /// Values stored by key in a dictionary of type TDict (a SortedList keeps them in key order)
     /// </summary>
     [Serializable]
-    public class ObjectDictionaryContainer<TDict, TKey, TValue> : ObjectDictionaryContainer<TKey, TValue>, IDictionaryContainer<TKey, TValue>
+    public class ObjectDictionaryContainer<TDict, TKey, TValue> : ObjectDictionaryContainer<TKey, TValue>
         where TDict : IDictionary<TKey, TValue>, new()
     {
         public ObjectDictionaryContainer()
