@@ -83,7 +83,6 @@ namespace Quest.Schema.Common.Tree.Base
         m_children = GetChildrenCollection(Type, null);
         return NullList<Item<TIndex, TType, TContent>>.Instance;
       }
-      CheckChangeType(type);
       var wrongGroups = new List<short>();
       foreach (short groupIndex in m_children.CollectionGroups)
       {

@@ -21,8 +21,6 @@ namespace Quest.Schema.Common.Tree.Base.Collections
         /// <param name="item">Элемент.</param>
         internal void Add(Item<TIndex, TType, TContent> item)
         {
-            if (IsEmpty) throw new NotSupportedException("The item can't have children!");
-
             WorkWithGroups(new List<GroupInfo>(item.Type.TreeGroups), new ActionContext(ItemActionTypes.Add, item));
             item.SetParent(OwnerItem);
         }
