@@ -49,15 +49,10 @@ namespace Quest.Schema.Common.Interfaces.ObjectSearch
 
     public CompiledSearchInstance(SearchInstanceOptions options, string[] searchNames, string searchBody, params SearchObjType[] objFilter)
     {
-      if (ReferenceEquals(options, null))
-      {
-        throw new ArgumentNullException(nameof(options));
-      }
-
       m_options = options;
-      m_searchNames = searchNames ?? new string[0];
+      m_searchNames = searchNames;
       m_searchBody = searchBody;
-      m_objFilter = objFilter ?? new SearchObjType[0];
+      m_objFilter = objFilter;
     }
 
     #region Properties

@@ -19,11 +19,6 @@ namespace Quest.Schema.Common.Interfaces.Scripts
 
     public ScriptInfo(int index, string name)
     {
-      if (String.IsNullOrEmpty(name))
-      {
-        throw new ArgumentNullException(nameof(name));
-      }
-
       m_index = index;
       m_name = name;
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using Quest.Schema.Common.Interfaces.Tree.Search;
 
@@ -16,11 +15,6 @@ namespace Quest.Schema.Common.Interfaces.Searching
 
     public SearchResult(SearchLevels<string> levels, object tag)
     {
-      if (ReferenceEquals(levels, null))
-      {
-        throw new ArgumentNullException(nameof(levels));
-      }
-
       m_levels = levels;
       m_tag = tag;
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
@@ -16,8 +15,6 @@ namespace Quest.Schema.Common.Interfaces.Tree
 
         public CollectionComparer(IEqualityComparer<TIndex> equalityComparer)
         {
-            if (ReferenceEquals(equalityComparer, null)) throw new ArgumentNullException("equalityComparer");
-
             m_equalityComparer = equalityComparer;
         }
 

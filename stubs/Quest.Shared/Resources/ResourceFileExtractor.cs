@@ -15,11 +15,6 @@ namespace Quest.Shared.Resources
 
     public ResourceFileExtractor(Assembly assembly, string resourcePath)
     {
-      if (ReferenceEquals(assembly, null))
-      {
-        throw new ArgumentNullException(nameof(assembly));
-      }
-
       m_assembly = assembly;
       m_resourcePath = resourcePath;
     }
