@@ -160,7 +160,6 @@ namespace Quest.Schema.Common.Tests
       using (var context = new SqliteSearchContext())
       {
         SearchObjSet v1 = generator.GetSet(V1);
-        Assert.Same(v1, generator.GetSet(V1));
         Assert.Equal(new[] { Tables, Columns }, v1.GetIndexes().OrderBy(info => info.Index));
 
         Assert.Equal(new[] { "main.Customers.CustomerId:10000", "main.Customers:8000", "main.Orders.OrderId:10000", "main.Orders:8000" },

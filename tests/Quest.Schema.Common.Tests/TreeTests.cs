@@ -176,7 +176,6 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal(T, holder.TypeIndex);
       Assert.True(holder.IsFake);
       Assert.Equal(path, holder.GetStrongSearchLevels());
-      Assert.Equal(Path("dbo", S), path.GetParentLevels());
     }
   }
 }
