@@ -1,14 +1,9 @@
-using System;
-
 using Quest.Schema.Common.Interfaces;
-using Quest.Schema.Common.Interfaces.Tree;
-using Quest.Schema.Common.Interfaces.Types;
 using Quest.Schema.Common.Interfaces.Viewer;
 
 namespace Quest.Schema.Common.Tree.Viewer
 {
-	public sealed partial class TreeView<TIndex, TType, TContent, TNodeContent, TNodeOverviewContent> :
-		IViewWithNodeContent<TIndex, TNodeContent>
+	public sealed partial class TreeView<TIndex, TType, TContent, TNodeContent, TNodeOverviewContent>
 	{
 		/// <summary>
 		/// Gets the content of the node with no parent node.
