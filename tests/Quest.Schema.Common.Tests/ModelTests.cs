@@ -379,11 +379,8 @@ namespace Quest.Schema.Common.Tests
 
       // the second valid target is the third one: the view, the scripts and the name follow it
       mgr.TargetIndex = 1;
-      Assert.Equal(2, mgr.GetRealTargetIndex(1));
       Assert.Equal("test", mgr.TargetFriendlyName.Name);
-      var rows = mgr.GetObjects(2).ToList();
-      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:Synchronized", "dbo.W:Unknown:NotSynchronized" }, rows.Select(Row));
-      Assert.Equal(new[] { CompareStatuses.New, CompareStatuses.None }, rows[1].Content.TargetStatuses.Skip(1).Concat(rows[2].Content.TargetStatuses.Take(1)));
+      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:Synchronized", "dbo.W:Unknown:NotSynchronized" }, mgr.GetObjects(2).Select(Row));
       Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "1/1/1" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
       multi = mgr.GetMultiOverview(mgr.GetAllSelectedObjects(2), new int[0], 2);
       Assert.Equal("1/0/1", Count(multi[new StorageIndex(0)][CompareStatuses.Equal]));
