@@ -89,8 +89,8 @@ namespace Quest.Schema.Common.Tests
       Assert.True(table.CheckSupported(Path("my schema", "a'b", 0x4000)));
       Assert.Equal("EXISTS(SELECT 1 FROM [my schema].sysobjects WHERE name = 'a''b')",
         table.GetExistsCondition(Path("my schema", "a'b", 0x4000), ctx));
-      Assert.Equal("NOT EXISTS(SELECT 1 FROM sysobjects WHERE name = 'T')",
-        table.GetNotExistsCondition(new SearchLevels<string>(1, new SearchLevel<string>("T", 0x4000)), ctx));
+      Assert.Equal("NOT EXISTS(SELECT 1 FROM dbo.sysobjects WHERE name = 'T')",
+        table.GetNotExistsCondition(Path("dbo", "T", 0x4000), ctx));
 
       // The temporary table is not supported on 11 only.
       Assert.True(set10.GetItemType(0x4001).Condition.CheckSupported(Path("dbo", "#t", 0x4001)));

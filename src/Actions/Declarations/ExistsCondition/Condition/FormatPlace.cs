@@ -71,7 +71,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Condition
 			{
 				throw new ApplicationException(string.Format("Required name missed in {0} on inde {1}", levels, name));
 			}
-			if (!string.IsNullOrEmpty(str) && HasFlag(m_modifier, FormatPlaceModifiers.DotAfterName))
+			if (HasFlag(m_modifier, FormatPlaceModifiers.DotAfterName))
 			{
 				str += ".";
 			}

@@ -13,7 +13,10 @@ using Quest.Schema.Common.Actions.Declarations.ActionHierarchy.Concrete;
 using Quest.Shared;
 using Quest.Schema.Common.Tree;
 using Quest.Schema.Common.Actions.Declarations.ActionHierarchy;
+using Quest.Shared.Processing;
 using Quest.Schema.Common.Interfaces.Tree.Search;
+using Quest.Schema.Common.Interfaces.Messaging;
+using Quest.Schema.Common.Messaging;
 using Quest.Schema.Common.Interfaces.Types;
 
 namespace Quest.Schema.Common.Actions.Declarations.ActionHierarchy
