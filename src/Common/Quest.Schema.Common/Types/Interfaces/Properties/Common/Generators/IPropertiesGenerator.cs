@@ -2,7 +2,7 @@ using Quest.Schema.Common.Interfaces.Options;
 
 namespace Quest.Schema.Common.Types.Interfaces.Properties.Common.Generators
 {
-	public interface IPropertyTypeSetGenerator<TDvsr> : ISetGeneratorWithOptions
+	public partial interface IPropertyTypeSetGenerator<TDvsr> : ISetGeneratorWithOptions
 	{
 	}        
 }
