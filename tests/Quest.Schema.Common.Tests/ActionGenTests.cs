@@ -157,9 +157,9 @@ namespace Quest.Schema.Common.Tests
 
         private static readonly Divisor V1 = new Divisor(ProviderPlatforms.SqlServer, new Version(1, 0));
         private static readonly Divisor V2 = new Divisor(ProviderPlatforms.SqlServer, new Version(2, 0));
-        private static readonly TypeInfo Table = new TypeInfo("Table", 0x4000);
-        private static readonly TypeInfo Column = new TypeInfo("Column", 0x8000);
-        private static readonly TypeInfo Index = new TypeInfo("Index", 0x10000);
+        private static readonly TypeInfo Table = new TypeInfo(ProviderPlatforms.SqlServer, "Table", 0x4000);
+        private static readonly TypeInfo Column = new TypeInfo(ProviderPlatforms.SqlServer, "Column", 0x8000);
+        private static readonly TypeInfo Index = new TypeInfo(ProviderPlatforms.SqlServer, "Index", 0x10000);
         private static readonly PropertyInfo<string> Comment = new PropertyInfo<string>(1, "Comment");
         private static readonly PropertyInfo<bool> Nullable = new PropertyInfo<bool>(2, "Nullable");
         private static readonly PropertyInfo<string> Owner = new PropertyInfo<string>(3, "Owner");
@@ -200,7 +200,7 @@ namespace Quest.Schema.Common.Tests
 
         private static Obj Model(out Obj schema)
         {
-            schema = new Obj("dbo", new TypeInfo("Schema", 0x2000));
+            schema = new Obj("dbo", new TypeInfo(ProviderPlatforms.SqlServer, "Schema", 0x2000));
             schema.Values.SetProperty(Owner, "sa");
             var table = new Obj("T", Table, schema);
             table.Values.SetProperty(Comment, "the table");
