@@ -310,10 +310,12 @@ namespace Quest.Schema.Common.Tests
             g.GetSet(V1).GetItemType(Table.Index).GenerateAction(script.Infos[-4], script, encrypted, NewContext(g, V1));
             g.GetSet(V1).GetItemType(Column.Index).GenerateAction(script.Infos[-4], script, table.GetChildren().First(), NewContext(g, V1));
             g.GetSet(V1).GetItemType(Table.Index).GenerateAction(script.Infos[-4], script, encrypted, NewContext(g, V1, GenerationModes.Template));
+            Generate.GenerateBrokenObjectMessage(script, table.GetSearchLevels(), NewContext(g, V1));
 
-            var comments = script.SubActions.Take(2).Cast<CommentActionEdit>().ToList();
+            var comments = script.SubActions.OfType<CommentActionEdit>().ToList();
             Assert.Equal("Can't script encrypted object [ENC1]", comments[0].Text);
             Assert.Equal("DDL is not supported for this object.", comments[1].Text);
+            Assert.Equal("DDL is not supported for the broken object [T].", comments[2].Text);
             Assert.IsType<DDLPropActionEdit>(script.SubActions[2]);
         }
 
