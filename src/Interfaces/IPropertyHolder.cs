@@ -20,7 +20,6 @@ namespace Quest.Schema.Common.Interfaces
         SearchLevels<string> ResolveLevels(SearchLevels levels);
         SearchLevels<string> ResolveLevelsToStrong(SearchLevels levels);
         SearchLevels<string> GetSearchLevels();
-        SearchLevels<string> GetStrongSearchLevels();
         IEnumerable<IPropertyHolder> GetChildren();
         IEnumerable<IPropertyHolder> GetChildren(params int[] filters);
     }

@@ -98,7 +98,7 @@ namespace Quest.Schema.Common.Tests
             public IPropertyCollection Clone() { throw new NotSupportedException(); }
         }
 
-        private sealed class Obj : IPropertyHolder
+        private sealed class Obj : IModelCommonObject
         {
             private readonly List<Obj> m_children = new List<Obj>();
             private readonly Values m_values = new Values();

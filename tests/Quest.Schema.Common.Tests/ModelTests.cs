@@ -147,7 +147,6 @@ namespace Quest.Schema.Common.Tests
       public SearchLevels<string> ResolveLevels(SearchLevels levels) => (SearchLevels<string>)levels;
       public SearchLevels<string> ResolveLevelsToStrong(SearchLevels levels) => (SearchLevels<string>)levels;
       public SearchLevels<string> GetSearchLevels() => Levels;
-      public SearchLevels<string> GetStrongSearchLevels() => Levels;
       public IEnumerable<IPropertyHolder> GetChildren() => Children;
       public IEnumerable<IPropertyHolder> GetChildren(params int[] filters) => Children.Where(c => filters.Contains(c.TypeIndex));
       public IEnumerable<Dependency> GetUsedByDepends() => UsedBy;

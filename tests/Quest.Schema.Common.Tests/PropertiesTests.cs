@@ -63,7 +63,6 @@ namespace Quest.Schema.Common.Tests
             public SearchLevels<string> ResolveLevels(SearchLevels levels) => throw new NotSupportedException();
             public SearchLevels<string> ResolveLevelsToStrong(SearchLevels levels) => throw new NotSupportedException();
             public SearchLevels<string> GetSearchLevels() => throw new NotSupportedException();
-            public SearchLevels<string> GetStrongSearchLevels() => throw new NotSupportedException();
             public IEnumerable<IPropertyHolder> GetChildren() => new IPropertyHolder[0];
             public IEnumerable<IPropertyHolder> GetChildren(params int[] filters) => new IPropertyHolder[0];
         }

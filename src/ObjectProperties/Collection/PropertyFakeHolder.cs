@@ -9,7 +9,7 @@ using Quest.Schema.Common.Interfaces.Types;
 
 namespace Quest.Schema.Common.ObjectProperties.Properties
 {
-    public class PropertyFakeHolder : IPropertyHolder
+    public class PropertyFakeHolder : IModelCommonObject
     {
         private readonly ISearchLevelsResolver m_resolver;
         private readonly SearchLevels<string> m_levels;

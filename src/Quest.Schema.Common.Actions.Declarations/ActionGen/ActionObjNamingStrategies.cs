@@ -12,7 +12,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 
         public static SearchLevels<string> OneLevel(IPropertyHolder obj, TGenerationContext context)
         {
-            SearchLevels<string> levels = obj.GetSearchLevels();
+            SearchLevels<string> levels = ((IModelCommonObject)obj).GetSearchLevels();
 
             if (levels.Count == 1)
             {
@@ -24,7 +24,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
         }
         public static SearchLevels<string> OneLevelSystemNamed(IPropertyHolder obj, TGenerationContext context)
         {
-            SearchLevels<string> levels = obj.GetSearchLevels();
+            SearchLevels<string> levels = ((IModelCommonObject)obj).GetSearchLevels();
             string index = null;
             if (obj.IsFake)
             {
@@ -40,12 +40,12 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
         }
         public static SearchLevels<string> AllLevels(IPropertyHolder obj, TGenerationContext context)
         {
-            return obj.GetSearchLevels();
+            return ((IModelCommonObject)obj).GetSearchLevels();
         }
 
         public static SearchLevels<string> OneLevelStrong(IPropertyHolder obj, TGenerationContext context)
         {
-            SearchLevels<string> levels = obj.GetStrongSearchLevels();
+            SearchLevels<string> levels = ((IModelCommonObject)obj).GetStrongSearchLevels();
 
             if (levels.Count == 1)
             {
@@ -58,7 +58,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 
         public static SearchLevels<string> AllLevelsStrong(IPropertyHolder obj, TGenerationContext context)
         {
-            return obj.GetStrongSearchLevels();
+            return ((IModelCommonObject)obj).GetStrongSearchLevels();
         }
 
         public static SearchLevels<string> Empty(IPropertyHolder obj, TGenerationContext context)
