@@ -10,18 +10,14 @@ namespace Quest.Schema.Common.Interfaces.Options
     /// </summary>
     public class OptionsStorage
     {
-        private readonly ProviderPlatforms m_platform;
         private readonly OptionGroupInfo[] m_groups;
         private readonly Dictionary<OptionInfo, object> m_values;
 
         public OptionsStorage(ProviderPlatforms platform, OptionGroupInfo[] groups)
         {
-            m_platform = platform;
             m_groups = groups;
             m_values = new Dictionary<OptionInfo, object>();
         }
-
-        public ProviderPlatforms Platform { [DebuggerStepThrough] get { return m_platform; } }
 
         /// <summary>
         /// True while every option has its default value.
