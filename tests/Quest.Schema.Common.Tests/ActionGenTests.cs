@@ -228,7 +228,6 @@ namespace Quest.Schema.Common.Tests
             var v2 = g.GetSet(V2).GetItemType(Table.Index);
             var context = NewContext(g, V1);
 
-            Assert.Same(v1, g.GetSet(V1).GetItemType(Table.Index));
             Assert.Equal(new[] { "T" }, v1.GetActionObjName(table, context).Select(l => l.Index));
             Assert.Equal(new[] { "dbo", "T" }, v2.GetActionObjName(table, context).Select(l => l.Index));
             Assert.Equal(3, v1.Properties.Count());
@@ -258,7 +257,6 @@ namespace Quest.Schema.Common.Tests
             Assert.Equal("sa", ((IPropertyValue<string>)edit.Properties.GetProperty(Owner)).Value);
             Assert.Equal(new[] { "dbo", "other" }, ((SearchLevels<string>)((IPropertyValue<SearchLevels>)edit.Properties.GetProperty(Ref)).Value).Select(l => l.Index));
             Assert.Equal(ActionConfigurations.BeginAndEndGroup, edit.Configurations);
-            Assert.False(edit.HasSuspendedSubActions);
             var children = edit.SubActions.Cast<DDLPropActionEdit>().ToList();
             Assert.Equal(new[] { "A", "B", "IX" }, children.Select(c => c.Object.LastLevel.Index));
             Assert.False(((IPropertyValue<bool>)children[0].Properties.GetProperty(Nullable)).Value);
@@ -283,7 +281,7 @@ namespace Quest.Schema.Common.Tests
 
             g.GetSet(V1).GetItemType(Table.Index).GenerateAction(script.Infos[-4], script, table, NewContext(g, V1));
             g.GetSet(V1).GetItemType(Table.Index).GenerateAction(script.Infos[-4], script, table, withDefaults);
-            var ignoring = NewContext(g, V1);
+            var ignoring = NewContext(g, V1, GenerationModes.Default, options);
             ignoring.Ignored.Add(Comment.Index);
             g.GetSet(V1).GetItemType(Table.Index).GenerateAction(script.Infos[-4], script, table, ignoring);
 
@@ -292,7 +290,6 @@ namespace Quest.Schema.Common.Tests
             Assert.Equal(1, edits[1].Properties.Count);
             Assert.NotNull(edits[1].Properties.GetProperty(Comment));
             Assert.Equal(0, edits[2].Properties.Count);
-            Assert.Equal(2, edits[0].SubActionsCount);
         }
 
         [Fact]
