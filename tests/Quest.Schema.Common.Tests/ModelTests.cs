@@ -303,7 +303,9 @@ namespace Quest.Schema.Common.Tests
     {
       var source = Source();
       source.Add("create table B", "dbo", S, "B", T);
+      source.Add("create table E", "dbo", S, "E", T);
       var target = Target("prod", "create table A2");
+      target.Add("create table E", "dbo", S, "E", T);
       target.Add("create view W", "dbo", S, "W", V);
       target.Add("create view V2", "dbo", S, "V", V);
       var mgr = new SinglePairModelViewManager(new PairModel(source, target), Platform);
@@ -313,12 +315,12 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal("dev>prod", mgr.SourceFriendlyName + ">" + mgr.TargetFriendlyName);
 
       var view = mgr.GetTreeView();
-      Assert.Equal(new[] { "dbo.A", "dbo.B", "dbo.V", "dbo.W" }, view.GetItems(view.GetNode(2), true).Select(n => view.GetContent(n).Name));
-      Assert.Equal(new[] { "dbo.A:Updated:Synchronized", "dbo.B:New:Synchronized", "dbo.V:Updated:Synchronized", "dbo.W:Deleted:NotSynchronized" },
+      Assert.Equal(new[] { "dbo.A", "dbo.B", "dbo.E", "dbo.V", "dbo.W" }, view.GetItems(view.GetNode(2), true).Select(n => view.GetContent(n).Name));
+      Assert.Equal(new[] { "dbo.A:Updated:Synchronized", "dbo.B:New:Synchronized", "dbo.E:Equal:Synchronized", "dbo.V:Updated:Synchronized", "dbo.W:Deleted:NotSynchronized" },
         mgr.GetObjects(2).Select(Row));
 
       var selected = mgr.GetAllSelectedObjects(2);
-      Assert.Equal(3, selected.Count);
+      Assert.Equal(4, selected.Count);
       Assert.True(selected.Contains(D("B", T)) && !selected.Contains(D("W", V)));
       var overview = mgr.GetOverview(new[] { V }, 2);
       Assert.Equal(new[] { CompareStatuses.None, CompareStatuses.New, CompareStatuses.Deleted, CompareStatuses.Updated }, overview.Keys);
@@ -333,7 +335,7 @@ namespace Quest.Schema.Common.Tests
       Assert.True(mgr.TryGetNode(D("A", T), out node) && mgr.CanCheckNode(node));
       Assert.False(mgr.CanCheckNode(null));
       Assert.False(mgr.TryGetNode(D("X", T), out node));
-      Assert.Equal(new[] { D("A", T), D("B", T) }, mgr.GetChildren(2, T));
+      Assert.Equal(new[] { D("A", T), D("B", T), D("E", T) }, mgr.GetChildren(2, T));
 
       string src, tgt;
       mgr.GetObjectScripts(D("A", T), out src, out tgt);
@@ -346,11 +348,11 @@ namespace Quest.Schema.Common.Tests
       Assert.False(mgr.GetSourceView().IsInitialized);
       var depends = mgr.GetSourceDependenciesView(Platform);
       Assert.Same(Depends, depends.Template);
-      Assert.Equal(new[] { "dbo.A", "dbo.B" }, depends.GetItems(depends.GetNode(2), false).Select(n => depends.GetContent(n).Name));
+      Assert.Equal(new[] { "dbo.A", "dbo.B", "dbo.E" }, depends.GetItems(depends.GetNode(2), false).Select(n => depends.GetContent(n).Name));
       mgr.DependenciesTemplate = Template;
       var targetView = mgr.GetTargetDependenciesView(Platform);
       Assert.Same(Template, targetView.Template);
-      Assert.Equal(new[] { "dbo.A", "dbo.V", "dbo.W" }, targetView.GetItems(targetView.GetNode(2), true).Select(n => targetView.GetContent(n).Name));
+      Assert.Equal(new[] { "dbo.A", "dbo.E", "dbo.V", "dbo.W" }, targetView.GetItems(targetView.GetNode(2), true).Select(n => targetView.GetContent(n).Name));
     }
 
     [Fact]
@@ -361,14 +363,16 @@ namespace Quest.Schema.Common.Tests
       t0.Add("create view V", "dbo", S, "V", V);
       var t2 = Target("test", "create table A");
       t2.Add("create view W", "dbo", S, "W", V);
+      source.Add("create table X", "dbo", S, "X", T);
+      t0.Add("create table X0", "dbo", S, "X", T);
       IMultiPairModelViewManager mgr = new MultiPairModelViewManager(new MultiModel(source, t0, null, t2), Platform);
       mgr.Template = Template;
       Assert.Equal(new[] { "0:prod", "2:test" }, mgr.GetTargetDescriptors().Select(d => d.Index + ":" + d.FriendlyName));
       Assert.Equal(0, mgr.TargetIndex);
       Assert.Equal("dev>prod", mgr.SourceFriendlyName + ">" + mgr.TargetFriendlyName);
 
-      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:N_A", "dbo.W:Unknown:N_A" }, mgr.GetObjects(2).Select(Row));
-      Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "0/2/0" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
+      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:N_A", "dbo.W:Unknown:N_A", "dbo.X:Unknown:N_A" }, mgr.GetObjects(2).Select(Row));
+      Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "0/3/0" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
       var multi = mgr.GetMultiOverview(null, new int[0], 2);
       Assert.Equal(new[] { new StorageIndex(0), new StorageIndex(2) }, multi.Keys);
       Assert.True(multi.Values.All(o => o.Values.All(c => Count(c) == "0/0/0")));
@@ -379,11 +383,11 @@ namespace Quest.Schema.Common.Tests
       // the second valid target is the third one: the view, the scripts and the name follow it
       mgr.TargetIndex = 1;
       Assert.Equal("test", mgr.TargetFriendlyName.Name);
-      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:Synchronized", "dbo.W:Unknown:NotSynchronized" }, mgr.GetObjects(2).Select(Row));
-      Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "1/1/1" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
+      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:Synchronized", "dbo.W:Unknown:NotSynchronized", "dbo.X:Unknown:Synchronized" }, mgr.GetObjects(2).Select(Row));
+      Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "2/1/2" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
       multi = mgr.GetMultiOverview(mgr.GetAllSelectedObjects(2), new int[0], 2);
       Assert.Equal("1/0/1", Count(multi[new StorageIndex(0)][CompareStatuses.Equal]));
-      Assert.Equal("1/0/1", Count(multi[new StorageIndex(2)][CompareStatuses.New]));
+      Assert.Equal("2/0/2", Count(multi[new StorageIndex(2)][CompareStatuses.New]));
       Assert.Equal("0/1/0", Count(multi[new StorageIndex(2)][CompareStatuses.Deleted]));
       mgr.GetObjectScripts(D("W", V), out src, out tgt);
       Assert.Equal("|create view W -- 16.0", src + "|" + tgt);

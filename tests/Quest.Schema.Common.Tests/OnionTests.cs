@@ -184,9 +184,15 @@ namespace Quest.Schema.Common.Tests
       Assert.Equal(new[] { "first" }, Texts(container.GetHigherLayerView(OnionInfos.ActionMessages).Value, 1));
 
       first.Options.Set(CommonOptions.Script.ObjectToAction.IncludePropertyDefaults, true);
-      first.Process = (callback, manager) => Assert.Same(action, manager.NewActions.Single());
+      first.Process = (callback, manager) =>
+      {
+        Assert.Same(action, manager.NewActions.Single());
+        first.Process = (cb, m) => { };
+        Assert.Throws<ApplicationException>(() => first.Run(container));
+      };
       first.RunAsync(container);
-      Assert.Equal(ModuleStates.Initialized, first.StateWhileRunning);
+      Assert.Equal(ModuleStates.Running, first.StateWhileRunning);
+      Assert.Equal(ModuleStates.Completed, first.State);
       Assert.Equal(3, container.Modules.Count);
       Assert.Null(container.GetHigherLayerView(new OnionInfo<IMessageContainer<int>>("Unused")));
     }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.Compare;
@@ -37,7 +38,7 @@ namespace Quest.Schema.Common.Model
 			selectedObjects = selectedObjects ?? ms_emptySelectedObjects;
 			var overview = new Dictionary<CompareStatuses, PairObjectCounter>(EnumHelper.GetCount(ms_overviewExcludedStatuses));
 			foreach (var status in EnumHelper.GetValues(ms_overviewExcludedStatuses)) overview.Add(status, new PairObjectCounter());
-			foreach (var content in contents)
+			foreach (var content in contents.Where(c => overview.ContainsKey(c.Value.Status)))
 				switch (content.Value.SyncStatus)
 				{
 					case SyncStatuses.Sync:

@@ -42,7 +42,7 @@ namespace Quest.Schema.Common.Model
             foreach (CompareStatuses xStatus in EnumHelper.GetValues(ms_overviewExcludedStatuses))
                 xResult.Add(xStatus, new PairObjectCounter());
             
-            foreach(KeyValuePair<SearchLevels<string>, MultiPairModelTreeViewNodeContent> xContent in contents)
+            foreach(KeyValuePair<SearchLevels<string>, MultiPairModelTreeViewNodeContent> xContent in contents.Where(c => xResult.ContainsKey(c.Value.Status)))
                 switch(xContent.Value.SyncStatus)
                 {
                     case SyncStatuses.Synchronized:
@@ -82,7 +82,7 @@ namespace Quest.Schema.Common.Model
                 {
                     IDictionary<CompareStatuses, PairObjectCounter> xTargetOverview = result[idx];
                     CompareStatuses status = xContent.Value.TargetStatuses[idx];
-                    if(CompareStatuses.None == status)
+                    if(!xTargetOverview.ContainsKey(status))
                         continue;
 
                     switch(xContent.Value.SyncStatus)

@@ -78,6 +78,7 @@ namespace Quest.Schema.Common.OnionMechanism.Modules
                 case ModuleStates.DefaultInitialized:
                 case ModuleStates.Initialized:
                     CallBack.InitCallBack(ref callback);
+                    State = ModuleStates.Running;
                     LayerList result;
                     try
                     {
