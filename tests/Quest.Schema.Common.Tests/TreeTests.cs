@@ -23,7 +23,8 @@ namespace Quest.Schema.Common.Tests
 {
   public class TreeTests
   {
-    // The caller's part: a tree-model type set. Main type indexes are bits 14..30.
+    // The caller's part: a tree-model type set. Main type indexes are bits 14..30; each has item types of extension 0 and 1,
+    // and a schema's tables group is split by the strong type, then by extension bit 1.
     public const int R = 1 << 14, S = 1 << 15, T = 1 << 16, V = 1 << 17, C = 1 << 18, U = 1 << 19;
     public static readonly GroupInfo Schemas = new GroupInfo(1), Tables = new GroupInfo(2), Columns = new GroupInfo(3, true),
       Users = new GroupInfo(4), Indexes = new GroupInfo(5);
@@ -33,7 +34,7 @@ namespace Quest.Schema.Common.Tests
       var gen = new TypeSetGenerator<Divisor, CommonMainType<Divisor, MainType<ItemType>, CommonItemType<Divisor, ItemType, NullContext>, ItemType, NullContext>,
         MainType<ItemType>, CommonItemType<Divisor, ItemType, NullContext>, ItemType, NullContext>(NullContext.Value);
       Declare(gen, R, null, new SupportedGroup(Schemas, null), new SupportedGroup(Users, null));
-      Declare(gen, S, Schemas, new SupportedGroup(Tables, new[] { SearchLevels.StrongTypeMask }));
+      Declare(gen, S, Schemas, new SupportedGroup(Tables, new[] { SearchLevels.StrongTypeMask, 1 }));
       Declare(gen, T, Tables, new SupportedGroup(Columns, null));
       Declare(gen, V, Tables, new SupportedGroup(Indexes, null));
       Declare(gen, C, Columns);
@@ -45,7 +46,9 @@ namespace Quest.Schema.Common.Tests
     {
       var info = new TypeInfo(ProviderPlatforms.Oracle, "Type" + index, index);
       ((ICommonObjectContainer<Divisor, TypeInfo>)gen).AddCommonObject(Condition<Divisor>.Full, info);
-      ((ITypeSetGeneratorItemTypeSetter<Divisor>)gen).GetMainType(info).AddItemType(Condition<Divisor>.Full, 0);
+      var mainType = ((ITypeSetGeneratorItemTypeSetter<Divisor>)gen).GetMainType(info);
+      mainType.AddItemType(Condition<Divisor>.Full, 0);
+      mainType.AddItemType(Condition<Divisor>.Full, 1);
       var setter = ((ITreeSetGenerator<Divisor>)gen).GetSetter(info);
       if (group != null) setter.AddGroup(group);
       foreach (var s in supported) setter.AddSupportedGroup(s);
@@ -142,6 +145,10 @@ namespace Quest.Schema.Common.Tests
       t2.Remove();
       Assert.Null(tree.FindObjectInTree(Path("dbo", S, "T2", T)));
       Assert.Null(tree.FindObjectInTree(Path("dbo", S, "T2syn", T)));
+      // an item with aliases refused for having none is not left in its parent
+      Assert.Throws<ArgumentException>(() => new ItemWithAliases<string, ItemType, ObjectTreeContent>("T3", Type(T), dbo, null, new ObjectTreeContent()));
+      Assert.Null(tree.FindObjectInTree(Path("dbo", S, "T3", T)));
+      Assert.False(dbo.CheckExistChildName("T3", T));
 
       // a new type without the columns group: the columns are removed and returned
       var removed = tree.ChangeType(t1, Type(V));
@@ -154,6 +161,12 @@ namespace Quest.Schema.Common.Tests
       Assert.Empty(dbo.Children.GetItems(Tables.Index, T));
       Assert.Throws<NotSupportedException>(() => tree.ChangeType(t1, Type(C)));
       Assert.Equal(V, t1.Type.Index);
+
+      // a type change between slots of the masked group puts the item where its new type goes at every mask level
+      var clr = tree.Add("Clr", Type(T | 1), dbo, new ObjectTreeContent());
+      tree.ChangeType(clr, Type(V));
+      Assert.Same(clr, tree.FindObjectInTree(Path("dbo", S, "Clr", V)));
+      Assert.Same(clr, tree.FindObjectInTree(clr.GetSearchLevels()));
 
       // a detached parent gives its children a level and a path without registering them
       var detached = new ItemOutOfTree<string, ItemType, ObjectTreeContent>(3, CollectionComparer<string>.Default);

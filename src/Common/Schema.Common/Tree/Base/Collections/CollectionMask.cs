@@ -178,6 +178,7 @@ namespace Quest.Schema.Common.Tree.Base.Collections
 
             RemoveInternal(collectionIndex, item);
             AddInternal(newCollectionIndex, item);
+            GetOrCreateCollection(newCollectionIndex).ChangeTypeExtension(item, newType);
         }
 
         #endregion

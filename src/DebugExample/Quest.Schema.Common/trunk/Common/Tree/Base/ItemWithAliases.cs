@@ -21,11 +21,8 @@ namespace Quest.Schema.Common.Tree.Base
 		public ItemWithAliases(TIndex index, TType type, Item<TIndex,TType,TContent> parent,
 			CollectionComparer<TIndex> comparer, TContent content,
 			params TIndex[] aliases)
-			: base(index, type, parent, comparer, content)
+			: base(index, type, aliases.Length == 0 ? throw new ArgumentException("Can't be empty", "aliases") : parent, comparer, content)
 		{
-            if(aliases.Length==0)
-                throw new ArgumentException("Can't be empty", "aliases");
-            
             m_aliases = new List<Item<TIndex, TType, TContent>>(aliases.Length);
             foreach (TIndex alias in aliases)
             {
