@@ -365,13 +365,16 @@ namespace Quest.Schema.Common.Tests
       t2.Add("create view W", "dbo", S, "W", V);
       source.Add("create table X", "dbo", S, "X", T);
       t0.Add("create table X0", "dbo", S, "X", T);
+      source.Add("create table Y", "dbo", S, "Y", T);
+      t0.Add("create table Y0", "dbo", S, "Y", T);
+      t2.Add("create table Y2", "dbo", S, "Y", T);
       IMultiPairModelViewManager mgr = new MultiPairModelViewManager(new MultiModel(source, t0, null, t2), Platform);
       mgr.Template = Template;
       Assert.Equal(new[] { "0:prod", "2:test" }, mgr.GetTargetDescriptors().Select(d => d.Index + ":" + d.FriendlyName));
       Assert.Equal(0, mgr.TargetIndex);
       Assert.Equal("dev>prod", mgr.SourceFriendlyName + ">" + mgr.TargetFriendlyName);
 
-      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:N_A", "dbo.W:Unknown:N_A", "dbo.X:Unknown:N_A" }, mgr.GetObjects(2).Select(Row));
+      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:N_A", "dbo.W:Unknown:N_A", "dbo.X:Unknown:N_A", "dbo.Y:Updated:N_A" }, mgr.GetObjects(2).Select(Row));
       Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "0/3/0" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
       var multi = mgr.GetMultiOverview(null, new int[0], 2);
       Assert.Equal(new[] { new StorageIndex(0), new StorageIndex(2) }, multi.Keys);
@@ -383,7 +386,7 @@ namespace Quest.Schema.Common.Tests
       // the second valid target is the third one: the view, the scripts and the name follow it
       mgr.TargetIndex = 1;
       Assert.Equal("test", mgr.TargetFriendlyName.Name);
-      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:Synchronized", "dbo.W:Unknown:NotSynchronized", "dbo.X:Unknown:Synchronized" }, mgr.GetObjects(2).Select(Row));
+      Assert.Equal(new[] { "dbo.A:Equal:N_A", "dbo.V:Unknown:Synchronized", "dbo.W:Unknown:NotSynchronized", "dbo.X:Unknown:Synchronized", "dbo.Y:Updated:N_A" }, mgr.GetObjects(2).Select(Row));
       Assert.Equal(new[] { "0/1/0", "0/0/0", "0/0/0", "2/1/2" }, mgr.GetOverview(new int[0], 2).Values.Select(Count));
       multi = mgr.GetMultiOverview(mgr.GetAllSelectedObjects(2), new int[0], 2);
       Assert.Equal("1/0/1", Count(multi[new StorageIndex(0)][CompareStatuses.Equal]));
