@@ -112,7 +112,13 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter
 
     public object Clone()
     {
-      return MemberwiseClone();
+      var clone = (ScriptPartsFormatter<TWherePart>)MemberwiseClone();
+      clone.m_selectPart = (SelectScriptPart)m_selectPart.Copy();
+      clone.m_fromPart = (FromScriptPart)m_fromPart.Copy();
+      clone.m_where = (WhereScriptPart<TWherePart>)m_where.Copy();
+      clone.m_groupByPart = (GroupByScriptPart)m_groupByPart.Copy();
+      clone.m_orderByPart = (OrderByScriptPart)m_orderByPart.Copy();
+      return clone;
     }
 
     #endregion
@@ -121,11 +127,11 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter
 
     #region Fields
 
-    private readonly SelectScriptPart m_selectPart = new SelectScriptPart();
-    private readonly FromScriptPart m_fromPart = new FromScriptPart();
-    private readonly WhereScriptPart<TWherePart> m_where = new WhereScriptPart<TWherePart>();
-    private readonly GroupByScriptPart m_groupByPart = new GroupByScriptPart();
-    private readonly OrderByScriptPart m_orderByPart = new OrderByScriptPart();
+    private SelectScriptPart m_selectPart = new SelectScriptPart();
+    private FromScriptPart m_fromPart = new FromScriptPart();
+    private WhereScriptPart<TWherePart> m_where = new WhereScriptPart<TWherePart>();
+    private GroupByScriptPart m_groupByPart = new GroupByScriptPart();
+    private OrderByScriptPart m_orderByPart = new OrderByScriptPart();
 
     private string m_prefix;
     private string m_postfix;

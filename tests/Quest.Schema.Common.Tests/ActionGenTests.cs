@@ -262,6 +262,10 @@ namespace Quest.Schema.Common.Tests
             Assert.False(((IPropertyValue<bool>)children[0].Properties.GetProperty(Nullable)).Value);
             Assert.Equal(new[] { "A", "B", "IX" }, context.GetCompletedObjects().Select(l => l.LastLevel.Index));
             Assert.Null(context.CurrentActionEdit);
+
+            // the referenced object the owner is moved from is absent: the table is generated without an owner
+            g.GetSet(V2).GetItemType(Table.Index).GenerateAction(script.Infos[-4], script, new Obj("L", Table), NewContext(g, V2));
+            Assert.Null(((DDLPropActionEdit)script.SubActions[1]).Properties.GetProperty(Owner));
         }
 
         [Fact]

@@ -29,6 +29,13 @@ namespace Quest.Schema.Common.Tests
       formatter.Where.ClearSubParts();
       Assert.True(formatter.Where.Empty);
       Assert.DoesNotContain("WHERE", formatter.GetScript());
+
+      // a clone's parts are its own
+      var clone = (ScriptPartsFormatter<string>)formatter.Clone();
+      clone.SelectPart.MainPart = "SELECT id\n";
+      clone.Where.AddSubPart("id > 0");
+      Assert.Equal("SELECT name\n", formatter.SelectPart.MainPart);
+      Assert.True(formatter.Where.Empty);
     }
 
     [Fact]
@@ -46,6 +53,9 @@ namespace Quest.Schema.Common.Tests
       var parts = ScriptParseHelper.SplitByDelemiter("SELECT 1\nGO\nSELECT 2\ngo\nSELECT 3");
       Assert.Equal(3, parts.Length);
       Assert.Contains("SELECT 2", parts[1]);
+      // a line that only starts with the letters GO is no separator
+      Assert.Single(ScriptParseHelper.SplitByDelemiter("SELECT a,\ngoods\nFROM t"));
+      Assert.Equal("WHERE a = 1\ngood = 1\n", ScriptParseHelper.GetScriptParts("SELECT a\nFROM t\nWHERE a = 1\ngood = 1\n")[ScriptParts.Where]);
     }
   }
 }

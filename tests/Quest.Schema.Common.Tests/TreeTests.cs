@@ -118,6 +118,9 @@ namespace Quest.Schema.Common.Tests
       Assert.True(dbo.Children.HasSpecifiedItems(new ItemsIndex(Tables.Index, V)));
       Assert.False(t1.Children.HasSpecifiedItems(new ItemsIndex(Indexes.Index)));
       Assert.Equal(0, dbo.Children.GetGroupCollection(Columns).Count);
+      Assert.False(dbo.Children.GetGroupCollection(Columns).TryGetItem("c1", new[] { C }, out _));
+      // a group without masks is filtered too, each item yielded once
+      Assert.Equal(new[] { "dbo", "u1" }, tree.Children.GetItems(S, U).Select(i => i.Index).OrderBy(n => n));
       Assert.Equal(new[] { "c1" }, tree.GetAllItems(1, new[] { new ItemsIndex(Schemas.Index), new ItemsIndex(Tables.Index, T), new ItemsIndex(Columns.Index) }).Select(i => i.Index));
 
       Assert.True(dbo.CheckExistChildName("t1", T));

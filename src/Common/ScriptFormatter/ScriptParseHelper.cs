@@ -5,8 +5,8 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter
 {
   public static class ScriptParseHelper
   {
-    public static Regex SplitScriptRegEx = new Regex(@"(?<Prefix>.+)?(?<Select>^SELECT.+)(?<From>^FROM.+)(?<Where>^WHERE.*)?(?<GroupBy>^GROUP BY.*)?(?<OrderBy>^ORDER BY.*)?(?<Postfix>^GO.*)?", RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Multiline | RegexOptions.RightToLeft);
-    public static Regex splitterRegEx = new Regex(@"^GO", RegexOptions.Compiled | RegexOptions.Multiline | RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+    public static Regex SplitScriptRegEx = new Regex(@"(?<Prefix>.+)?(?<Select>^SELECT.+)(?<From>^FROM.+)(?<Where>^WHERE.*)?(?<GroupBy>^GROUP BY.*)?(?<OrderBy>^ORDER BY.*)?(?<Postfix>^GO\b.*)?", RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Multiline | RegexOptions.RightToLeft);
+    public static Regex splitterRegEx = new Regex(@"^GO\b", RegexOptions.Compiled | RegexOptions.Multiline | RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
 
     private static readonly ScriptParts[] ms_scriptPartsArray = new[] {ScriptParts.Prefix, ScriptParts.Select, ScriptParts.From, ScriptParts.Where, ScriptParts.GroupBy, ScriptParts.OrderBy, ScriptParts.Postfix};
 

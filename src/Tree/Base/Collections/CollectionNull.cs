@@ -54,7 +54,8 @@ namespace Quest.Schema.Common.Tree.Base.Collections
 
     public override bool TryGetItem(TIndex index, IList<int> typeIndexes, out Item<TIndex, TType, TContent> item)
     {
-      throw new Exception("It's null collection. Operation not supported!");
+      item = null;
+      return false;
     }
 
     public override IEnumerable<Item<TIndex, TType, TContent>> GetItems(int filterMask)

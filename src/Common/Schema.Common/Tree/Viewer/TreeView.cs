@@ -53,9 +53,10 @@ namespace Quest.Schema.Common.Tree.Viewer
 
 		private void OnTemplateChanged()
 		{
-			if(m_templateChanged != null)
+			EventHandler templateChanged = m_templateChanged;
+			if(templateChanged != null)
 			{
-				m_templateChanged(this, EventArgs.Empty);
+				templateChanged(this, EventArgs.Empty);
 			}
 		}
 

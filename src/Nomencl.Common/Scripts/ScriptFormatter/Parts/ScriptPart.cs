@@ -11,7 +11,7 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter.Parts
         #region Fields
         private readonly bool m_AddBracketsOption;
         private readonly string m_BeginWord = String.Empty;
-        private readonly List<T> m_SubParts = new List<T>();
+        private List<T> m_SubParts = new List<T>();
         private string m_delemiter = String.Empty;
         private string m_mainPart = String.Empty;
         private bool m_withBeginWord = true;
@@ -111,6 +111,12 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter.Parts
         public void ClearSubParts()
         {
             m_SubParts.Clear();
+        }
+        internal ScriptPart<T> Copy()
+        {
+            var copy = (ScriptPart<T>)MemberwiseClone();
+            copy.m_SubParts = new List<T>(m_SubParts);
+            return copy;
         }
         public string GetScript()
         {

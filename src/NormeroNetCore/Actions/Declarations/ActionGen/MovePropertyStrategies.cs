@@ -95,7 +95,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
             {
                 IPropertyHolder propObj = findSourceObj(obj);
 
-                if (propObj.Properties.TryGetNotNullProperty(propertyInfo, out IPropertyValue<TValue> p))
+                if (!Equals(propObj, null) && propObj.Properties.TryGetNotNullProperty(propertyInfo, out IPropertyValue<TValue> p))
                 {
                     return p;
                 }

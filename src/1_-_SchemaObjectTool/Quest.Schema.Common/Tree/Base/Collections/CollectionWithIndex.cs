@@ -71,7 +71,8 @@ namespace Quest.Schema.Common.Tree.Base.Collections
         {
             foreach (var value in m_indexDictionary.Values)
             {
-                yield return value;
+                if ((value.Type.Index & filterMask) == filterMask)
+                    yield return value;
             }
         }
 
