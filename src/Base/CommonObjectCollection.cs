@@ -83,7 +83,7 @@ namespace Quest.Schema.Common.Base
 			foreach (var kvp in m_dictionary)
 			{
 				var item = (ICommonObjectBase<TDvsr, TIndex, TConcreteObject, TContext>) kvp.Value;
-				if (((ICommonObject<TDvsr>) item).Condition.IsTrue(divisors))
+				if (item.Condition.IsTrue(divisors))
 				{
 					res.Add(item.GetConcreteObject(context, divisors));
 				}

@@ -106,7 +106,7 @@ namespace Quest.Schema.Common.Base
 
         ISet<TIndex, TObject> ISetGenerator<TDvsr, TIndex, TObject>.GetSet(TDvsr divisor)
         {
-            return (ISet<TIndex, TObject>)GetSet(divisor);
+            return GetSet(divisor);
         }
 
         ISet ISetGenerator.GetSet(Divisor divisor)

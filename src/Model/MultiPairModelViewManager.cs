@@ -240,7 +240,7 @@ namespace Quest.Schema.Common.Model
         {
             if(ReferenceEquals(node, null))
                 return false;
-            MultiPairModelTreeViewNodeContent content = ((IViewWithNodeContent<String, MultiPairModelTreeViewNodeContent>) m_view).GetContent(node);
+            MultiPairModelTreeViewNodeContent content = m_view.GetContent(node);
             return content.CanCheck;
         }
 

@@ -5,7 +5,7 @@ namespace Quest.Schema.Common.OnionMechanism.Layers {
     {
         protected override TI GenerateViewObject(T obj, LayerView<TI> previousView)
         {
-            return (TI)obj;
+            return obj;
         }
     }
 }

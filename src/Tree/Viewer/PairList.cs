@@ -32,8 +32,7 @@ namespace Quest.Schema.Common.Tree.Viewer
                 {
                     while (enumerator.MoveNext())
                     {
-                        KeyValuePair<T1, T2> _pair = enumerator.Current;
-                        var pair = _pair;
+                        KeyValuePair<T1, T2> pair = enumerator.Current;
                         yield return pair.Key;
                     }
                 }
@@ -50,8 +49,7 @@ namespace Quest.Schema.Common.Tree.Viewer
                     while (enumerator.MoveNext())
                     {
 
-                        KeyValuePair<T1, T2> _pair = enumerator.Current;
-                        var pair = _pair;
+                        KeyValuePair<T1, T2> pair = enumerator.Current;
                         yield return pair.Value;
                     }
                 }

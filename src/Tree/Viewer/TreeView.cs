@@ -421,8 +421,7 @@ namespace Quest.Schema.Common.Tree.Viewer
 
 		private TreeViewNodeDescriptor GetDescriptor(TemplateItemBase templateItem)
 		{
-			TreeViewNodeDescriptor descriptor = new TreeViewNodeDescriptor(templateItem.HasSorting ? templateItem.Sorting : m_template.DefaultSettings.Sorting);
-			return descriptor;
+			return new TreeViewNodeDescriptor(templateItem.HasSorting ? templateItem.Sorting : m_template.DefaultSettings.Sorting);
 		}
 
 

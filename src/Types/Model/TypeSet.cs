@@ -28,7 +28,7 @@ namespace Quest.Schema.Common.Types.Model
 
 		ITreeType ITreeSet.this[int index]
 		{
-			get { return (ITreeType)this[index]; }
+			get { return this[index]; }
 		}
 
 		IList<int> ITreeSet.GetAllIndexes(GroupInfo group)

@@ -13,11 +13,10 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter
     public static bool IsSinglePropertyAlterAction(ActionOwner owner)
     {
       var alterOwner = (DDLPropActionEdit) owner;
-      bool result = alterOwner.Info.Index == -3 &&
-                    alterOwner.Properties.Count == 1 &&
-                    alterOwner.SubActionsCount == 0 &&
-                    !alterOwner.HasSuspendedSubActions;
-      return result;
+      return alterOwner.Info.Index == -3 &&
+             alterOwner.Properties.Count == 1 &&
+             alterOwner.SubActionsCount == 0 &&
+             !alterOwner.HasSuspendedSubActions;
     }
   }
 }

@@ -54,8 +54,7 @@ namespace Quest.Schema.Common.Actions.Declarations.Base
 
         IItemTypeCommonContainer<TActionDvsr> ITypeSetGeneratorItemTypeSetter<TActionDvsr>.GetMainType(TypeInfo info)
         {
-            var mainType = GetCommonObject(info);
-            return (IItemTypeCommonContainer<TActionDvsr>)mainType;
+            return GetCommonObject(info);
         }
 
         #endregion
@@ -64,8 +63,7 @@ namespace Quest.Schema.Common.Actions.Declarations.Base
 
         ISetterWithItemTypes<TDvsr, TChildrenStrategy> ISetGeneratorFiller<TypeInfo, ISetterWithItemTypes<TDvsr, TChildrenStrategy>>.GetSetter(TypeInfo index)
         {
-            var mainType = GetCommonObject(index);
-            return (ISetterWithItemTypes<TDvsr, TChildrenStrategy>)mainType;
+            return GetCommonObject(index);
         }
         #endregion
 	}

@@ -42,15 +42,13 @@ namespace Quest.Schema.Common.ObjectProperties.Collection.Common
 			[DebuggerStepThrough]
 			get
 			{
-				var storage = Storage;
-				return storage.Count;
+				return Storage.Count;
 			}
 		}
 
 		public bool RemoveProperty(PropertyInfo info)
 		{
-			var storage = Storage;
-			return storage.RemoveProperty(info);
+			return Storage.RemoveProperty(info);
 		}
 
 		protected PropertyCollectionBase(
@@ -97,7 +95,7 @@ namespace Quest.Schema.Common.ObjectProperties.Collection.Common
 				{
 					value = "null value";
 				}
-				else if (ReferenceEquals(((IValue)propertyRecord.Value).Value, null))
+				else if (ReferenceEquals(propertyRecord.Value.Value, null))
 				{
 					value = "<null>";
 				}
@@ -123,13 +121,11 @@ namespace Quest.Schema.Common.ObjectProperties.Collection.Common
 			}
 			if(value.Equals(property.Default))
 			{
-				var storage = Storage;
-				storage.RemoveProperty(property.Info);
+				Storage.RemoveProperty(property.Info);
 			}
 			else
 			{
-				var storage = Storage;
-				storage.SetPropertyValue(property.Info, value);
+				Storage.SetPropertyValue(property.Info, value);
 			}
 		}
 
@@ -154,8 +150,7 @@ namespace Quest.Schema.Common.ObjectProperties.Collection.Common
 		public void ClearProperty(PropertyInfo property)
 		{
             var declaration = GetPropertyDeclaration(property);
-            var storage = Storage;
-            storage.RemoveProperty(declaration.Info);
+            Storage.RemoveProperty(declaration.Info);
 		}
 
 		public abstract IPropertyValue GetProperty(PropertyInfo property);

@@ -78,7 +78,7 @@ namespace Quest.Schema.Common.Tree.Base.Collections
 
         public override IEnumerator<Item<TIndex, TType, TContent>> GetEnumerator()
         {
-            return (IEnumerator<Item<TIndex, TType, TContent>>)m_indexDictionary.Values.GetEnumerator();
+            return m_indexDictionary.Values.GetEnumerator();
         }
 
         protected class DebugView

@@ -51,7 +51,7 @@ namespace Quest.Schema.Common.Tree.Base.Collections
 
         public override IEnumerator<Item<TIndex, TType, TContent>> GetEnumerator()
         {
-            return (IEnumerator<Item<TIndex, TType, TContent>>)m_indexList.GetEnumerator();
+            return m_indexList.GetEnumerator();
         }
 
         [DebuggerDisplay("{Value}", Name = "OrderIndex:{Key} Index:{Value.Index}")]

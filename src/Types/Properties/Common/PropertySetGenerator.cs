@@ -38,8 +38,7 @@ namespace Quest.Schema.Common.Types.Properties.Common
 
         IItemTypeCommonContainer<TDvsr> ITypeSetGeneratorItemTypeSetter<TDvsr>.GetMainType(TypeInfo info)
         {
-            var mainType = GetCommonObject(info);
-            return (IItemTypeCommonContainer<TDvsr>)mainType;
+            return GetCommonObject(info);
         }
 
         #endregion
@@ -48,8 +47,7 @@ namespace Quest.Schema.Common.Types.Properties.Common
 
         IPropertyCommonContainer<TDvsr> IPropertyTypeSetGenerator<TDvsr>.GetMainTypeSetter(TypeInfo info)
         {
-            var mainType = GetCommonObject(info);
-            return (IPropertyCommonContainer<TDvsr>)mainType;
+            return GetCommonObject(info);
         }
 
         #endregion
@@ -58,8 +56,7 @@ namespace Quest.Schema.Common.Types.Properties.Common
 
         IPropertyCommonContainerWithItemTypes<TDvsr> IPropertyTypeSetGeneratorWithItemTypes<TDvsr>.GetMainTypeSetter(TypeInfo info)
         {
-            var mainType = GetCommonObject(info);
-            return (IPropertyCommonContainerWithItemTypes<TDvsr>)mainType;
+            return GetCommonObject(info);
         }
 
         #endregion

@@ -25,19 +25,19 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types.Common
         #region ICommonCustomDecisionObject
         void ICommonProperty<TDvsr, THolderContext, TConvertContext>.AddConvert(Condition<TDvsr> condition, Delegate method)
         {
-            m_methods.Add(condition, (SavingActionPropertyPreHandling<TValue, TConvertContext>)(object)method);
+            m_methods.Add(condition, (SavingActionPropertyPreHandling<TValue, TConvertContext>)method);
         }
 
         void ICommonProperty<TDvsr, THolderContext, TConvertContext>.AddConvert(Delegate method)
         {
-            m_methods.Add(Condition, (SavingActionPropertyPreHandling<TValue, TConvertContext>)(object)method);
+            m_methods.Add(Condition, (SavingActionPropertyPreHandling<TValue, TConvertContext>)method);
         } 
         #endregion
 
         protected override void CustomInitialize(Property<TValue, THolderContext, TConvertContext> concreteObj, NullContext context, TDvsr[] divisors)
         {
             base.CustomInitialize(concreteObj, context, divisors);
-            concreteObj.SetMoveMethod(m_methods.GetFirstConcreteForDivisor(divisors));
+            concreteObj.SetConvertMethod(m_methods.GetFirstConcreteForDivisor(divisors));
         }
     }
 }

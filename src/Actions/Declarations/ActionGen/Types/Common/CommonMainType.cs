@@ -37,8 +37,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen.Types.Common
 	{
 		protected override ICommonProperty<TDvsr, THolderContext, TGenerationContext> ProtectedGenerateCommonProperty<TValue>()
 		{
-			var result = new CommonProperty<TValue, TDvsr, THolderContext, TGenerationContext>();
-			return result;
+			return new CommonProperty<TValue, TDvsr, THolderContext, TGenerationContext>();
 		}
 
 		void IMovePropertyMethodSetter<TDvsr, THolderContext, TGenerationContext>.SetValue<TValue>(
