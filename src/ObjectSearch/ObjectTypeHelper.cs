@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quest.Schema.Common.Interfaces.Types;
+using Quest.Schema.Common.Interfaces.Tree.Search;
 
 namespace Quest.Schema.Common.ObjectSearch
 {
@@ -76,7 +77,7 @@ namespace Quest.Schema.Common.ObjectSearch
             }
 
             List<int> modelTypes = new List<int>();
-            TypeInfo ti = TypeDictionary[modelType & 0x7FFFC000];
+            TypeInfo ti = TypeDictionary[modelType & SearchLevels.StrongTypeMask];
             if (ti.IsGroup)
             {
                 modelTypes.AddRange(ti.Group.Indexes);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quest.Schema.Common.Interfaces.ObjectSearch;
 using Quest.Schema.Common.Interfaces.Searching;
+using Quest.Schema.Common.Interfaces.Tree.Search;
 
 namespace Quest.Schema.Common.ObjectSearch.Strategies
 {
@@ -46,7 +47,7 @@ namespace Quest.Schema.Common.ObjectSearch.Strategies
             {
                 foreach (SearchObjType p in instance.ObjFilter)
                 {
-                    if (_types.Contains(p.Type & 0x7FFFC000))
+                    if (_types.Contains(p.Type & SearchLevels.StrongTypeMask))
                     {
                         return true;
                     }

@@ -42,7 +42,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionHierarchy
         /// <returns>Возвращает дескриптор иерархии для указанного кода.</returns>
         IHierarchyDescriptor ISet<int, IHierarchyDescriptor>.GetObject(int typeIndex)
         {
-            return this.GetObject(typeIndex & 0x7FFFC000).ItemTypes[typeIndex];
+            return this.GetObject(typeIndex & SearchLevels.StrongTypeMask).ItemTypes[typeIndex];
         }
         /// <summary>
         /// Пытается получить дескриптор иерархии по его коду.
