@@ -52,13 +52,13 @@ namespace Quest.Schema.Common.Base
             return m_cacheSets.GetValue(divisor);
         }
 
-        private SetSelector<TIndex, TSet> GenerateSetSelector(TDvsr value)
+        private SetSelector<TIndex, TSet> GenerateSetSelector(TDvsr divisor)
         {
             var selector = new SetSelector<TIndex, TSet>(m_cache.Count);
 
             foreach (var pair in m_cache)
 			{
-				((ISetSelectorSetter<TIndex, TSet>)selector).Add(pair.Key, pair.Value.Generator.GetSet(value));
+				((ISetSelectorSetter<TIndex, TSet>)selector).Add(pair.Key, pair.Value.Generator.GetSet(divisor));
 			}
 
             return selector;

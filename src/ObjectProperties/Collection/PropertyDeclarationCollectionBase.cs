@@ -35,14 +35,14 @@ namespace Quest.Schema.Common.ObjectProperties.Collection
             return GetEnumerator();
         }
 
-        IPropertyDeclaration IPropertyDeclarationCollection.this[PropertyInfo property] => (IPropertyDeclaration) this[property];
+        IPropertyDeclaration IPropertyDeclarationCollection.this[PropertyInfo property] => this[property];
 
         public abstract bool TryGetValue(PropertyInfo info, out TIProperty property);
 
         bool IPropertyDeclarationCollection.TryGetValue(PropertyInfo info, out IProperty property)
         {
-            bool res = TryGetValue(info, out TIProperty enpr);
-            property = (IProperty)enpr;
+            bool res = TryGetValue(info, out TIProperty declaration);
+            property = declaration;
             return res;
         }
 

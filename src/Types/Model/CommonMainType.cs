@@ -95,25 +95,25 @@ namespace Quest.Schema.Common.Types.Model
 
         void ITreeCommonMainTypeWithItemTypesSetter<TDvsr>.AddSupportedGroup(GroupInfo group, params int[] itemTypeExtensionMasks)
         {
-            IternalAddSupportedGroup(new SupportedGroup(group, new int[0]), itemTypeExtensionMasks);
+            InternalAddSupportedGroup(new SupportedGroup(group, new int[0]), itemTypeExtensionMasks);
         }
 
         void ITreeCommonMainTypeWithItemTypesSetter<TDvsr>.AddSupportedGroup(SupportedGroup group, params int[] itemTypeExtensionMasks)
         {
-            IternalAddSupportedGroup(group, itemTypeExtensionMasks);
+            InternalAddSupportedGroup(group, itemTypeExtensionMasks);
         }
 
         void ITreeCommonMainTypeWithItemTypesSetter<TDvsr>.AddSupportedGroup(Condition<TDvsr> condition, GroupInfo group, params int[] itemTypeExtensionMasks)
         {
-            IternalAddSupportedGroup(condition, new SupportedGroup(group, new int[0]), itemTypeExtensionMasks);
+            InternalAddSupportedGroup(condition, new SupportedGroup(group, new int[0]), itemTypeExtensionMasks);
         }
 
         void ITreeCommonMainTypeWithItemTypesSetter<TDvsr>.AddSupportedGroup(Condition<TDvsr> condition, SupportedGroup group, params int[] itemTypeExtensionMasks)
         {
-            IternalAddSupportedGroup(condition, group, itemTypeExtensionMasks);
+            InternalAddSupportedGroup(condition, group, itemTypeExtensionMasks);
         }
 
-        private void IternalAddSupportedGroup(SupportedGroup group, params int[] itemTypeExtensionMasks)
+        private void InternalAddSupportedGroup(SupportedGroup group, params int[] itemTypeExtensionMasks)
         {
             foreach (TCItemType itemType in GetItemTypesByMask(Condition, itemTypeExtensionMasks))
             {
@@ -121,7 +121,7 @@ namespace Quest.Schema.Common.Types.Model
             }
         }
 
-        private void IternalAddSupportedGroup(Condition<TDvsr> condition, SupportedGroup group, params int[] itemTypeExtensionMasks)
+        private void InternalAddSupportedGroup(Condition<TDvsr> condition, SupportedGroup group, params int[] itemTypeExtensionMasks)
         {
             foreach (TCItemType itemType in GetItemTypesByMask(condition, itemTypeExtensionMasks))
             {
@@ -144,22 +144,22 @@ namespace Quest.Schema.Common.Types.Model
 
         void ITreeCommonMainTypeSetter<TDvsr>.AddSupportedGroup(GroupInfo group)
         {
-            IternalAddSupportedGroup(new SupportedGroup(group, new int[0]), new int[0]);
+            InternalAddSupportedGroup(new SupportedGroup(group, new int[0]), new int[0]);
         }
 
         void ITreeCommonMainTypeSetter<TDvsr>.AddSupportedGroup(Condition<TDvsr> condition, GroupInfo group)
         {
-            IternalAddSupportedGroup(condition, new SupportedGroup(group, new int[0]), new int[0]);
+            InternalAddSupportedGroup(condition, new SupportedGroup(group, new int[0]), new int[0]);
         }
 
         void ITreeCommonMainTypeSetter<TDvsr>.AddSupportedGroup(SupportedGroup group)
         {
-            IternalAddSupportedGroup(group, new int[0]);
+            InternalAddSupportedGroup(group, new int[0]);
         }
 
         void ITreeCommonMainTypeSetter<TDvsr>.AddSupportedGroup(Condition<TDvsr> condition, SupportedGroup group)
         {
-            IternalAddSupportedGroup(condition, group, new int[0]);
+            InternalAddSupportedGroup(condition, group, new int[0]);
         }
 
         #endregion

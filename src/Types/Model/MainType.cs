@@ -139,21 +139,21 @@ namespace Quest.Schema.Common.Types.Model {
             if(ItemTypes.Count == 1) {
                 return ItemTypes.GetByIndex(0).CustomLoads;
             }
-            var groups = new List<ViewSupportedLoad>(ItemTypes.GetByIndex(0).CustomLoads);
+            var loads = new List<ViewSupportedLoad>(ItemTypes.GetByIndex(0).CustomLoads);
             foreach(var itype in ItemTypes) {
-                for(int i=0; i < groups.Count; ++i) {
-                    var l = groups[i];
+                for(int i=0; i < loads.Count; ++i) {
+                    var l = loads[i];
                     if(!itype.CustomLoads.Contains(l))
                     {
-                        groups.Remove(l);
+                        loads.Remove(l);
                         --i;
                     }
                 }
-                if(groups.Count == 0) {
+                if(loads.Count == 0) {
                     break;
                 }
             }
-            return groups;
+            return loads;
         }
         private readonly ThreadSafeObjectHolder<IList<ViewSupportedLoad>> m_customLoads;
         private readonly ThreadSafeObjectHolder<ViewSupportedGroupList> m_viewGroups;

@@ -3,6 +3,7 @@ using System.Linq;
 using Quest.Schema.Common.Base;
 using Quest.Schema.Common.Interfaces;
 using Quest.Schema.Common.Interfaces.Tree.Groups;
+using Quest.Schema.Common.Interfaces.Tree.Search;
 using Quest.Schema.Common.Interfaces.Types.TreeTypes;
 using Quest.Schema.Common.Interfaces.Viewer.Template.Editor;
 using Quest.Schema.Common.Types.Interfaces.Tree;
@@ -98,7 +99,7 @@ namespace Quest.Schema.Common.Types.Model
             List<ViewSupportedLoad> loads;
             bool mainTypeNotDefined;
             List<int> groupTypes;
-            List<SupportedGroup> treeGroups;
+            List<SupportedGroup> supportedGroups;
             foreach (var commonObject in CommonObjects)
             {
                 groups = new SortedList<GroupInfo, List<int>>();
@@ -106,7 +107,7 @@ namespace Quest.Schema.Common.Types.Model
                 mainTypeNotDefined = true;
                 foreach (var item in commonObject.ItemTypes)
                 {
-                    mainTypeNotDefined &= ((item.Index & 0x7FFFC000) != item.Index);
+                    mainTypeNotDefined &= ((item.Index & SearchLevels.StrongTypeMask) != item.Index);
                     viewEditTypeHolders.Add(new ViewEditTypeHolder(item.Index, commonObject.Info, commonObject.TreeGroups, item.SupportedGroups, item.CustomLoads));
                     foreach (var itemGroup in item.SupportedGroups)
                     {
@@ -127,14 +128,14 @@ namespace Quest.Schema.Common.Types.Model
                             loads.Add(customLoad);
                     }
                 }
-                treeGroups = new List<SupportedGroup>(groups.Count);
+                supportedGroups = new List<SupportedGroup>(groups.Count);
                 foreach (var keyValuePair in groups)
                 {
-                    treeGroups.Add(new SupportedGroup(keyValuePair.Key, keyValuePair.Value.Distinct().ToArray()));
+                    supportedGroups.Add(new SupportedGroup(keyValuePair.Key, keyValuePair.Value.Distinct().ToArray()));
                 }
                 if (mainTypeNotDefined)
                 {
-                    viewEditTypeHolders.Add(new ViewEditTypeHolder(commonObject.Info.Index, commonObject.Info, commonObject.TreeGroups, treeGroups, loads));
+                    viewEditTypeHolders.Add(new ViewEditTypeHolder(commonObject.Info.Index, commonObject.Info, commonObject.TreeGroups, supportedGroups, loads));
                 }
             }
             return new ViewEditTreeSet(viewEditTypeHolders, true);

@@ -88,11 +88,11 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 		{
 			context.CheckActionInfo(action);
 
-			DDLPropActionEdit DDLPropActionEdit = (DDLPropActionEdit)parent.CreateAction(action);
-			GenerateActionStrategies<THolderContext, TGenerationContext>.FillAction(DDLPropActionEdit, obj, type,
+			DDLPropActionEdit actionEdit = (DDLPropActionEdit)parent.CreateAction(action);
+			GenerateActionStrategies<THolderContext, TGenerationContext>.FillAction(actionEdit, obj, type,
 				context);
 
-			parent.SaveAction(DDLPropActionEdit);
+			parent.SaveAction(actionEdit);
 		}
 
 		/// <summary>

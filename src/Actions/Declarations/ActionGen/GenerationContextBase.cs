@@ -65,8 +65,8 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen
 
         public IEnumerable<SearchLevels<string>> GetCompletedObjects()
         {
-            foreach (var _conpletedObjDict in m_completedObjects.Values)
-                foreach (var _key in _conpletedObjDict.Keys)
+            foreach (var _completedObjDict in m_completedObjects.Values)
+                foreach (var _key in _completedObjDict.Keys)
                     yield return _key;
         }
 

@@ -12,14 +12,14 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter.Parts
         private readonly bool m_AddBracketsOption;
         private readonly string m_BeginWord = String.Empty;
         private List<T> m_SubParts = new List<T>();
-        private string m_delemiter = String.Empty;
+        private string m_delimiter = String.Empty;
         private string m_mainPart = String.Empty;
         private bool m_withBeginWord = true;
         #endregion
         protected ScriptPart(string beginWord, string delemiter, bool addBracketsOption)
         {
             m_BeginWord = beginWord;
-            m_delemiter = delemiter;
+            m_delimiter = delemiter;
             m_AddBracketsOption = addBracketsOption;
         }
         #region Public properties.
@@ -90,12 +90,12 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter.Parts
             [DebuggerStepThrough]
             get
             {
-                return m_delemiter;
+                return m_delimiter;
             }
             [DebuggerStepThrough]
             protected set
             {
-                m_delemiter = value;
+                m_delimiter = value;
             }
         }
         protected virtual bool WithBracketSubPart
@@ -168,13 +168,13 @@ namespace Quest.Schema.Common.Scripts.ScriptFormatter.Parts
             }
         }
         #region Private methods.
-        private void GetSubPart(StringBuilder sb, bool addFirstDelemiter)
+        private void GetSubPart(StringBuilder sb, bool addFirstDelimiter)
         {
             if (SubParts.Count == 0)
             {
                 return;
             }
-            if (addFirstDelemiter)
+            if (addFirstDelimiter)
             {
                 sb.Append(Delemiter);
             }

@@ -204,10 +204,10 @@ namespace Quest.Schema.Common.Tree.Base.Collections
             if (filterMask == 0)
                 return this;
 
-            int restOfMask = filterMask & Mask;
+            int collectionIndex = filterMask & Mask;
 
             Collection<TIndex, TType, TContent> curColl;
-            return TryGetCollection(restOfMask, out curColl) ? curColl.GetItems(filterMask & ~Mask) : NullEnumerable<Item<TIndex, TType, TContent>>.Instance;
+            return TryGetCollection(collectionIndex, out curColl) ? curColl.GetItems(filterMask & ~Mask) : NullEnumerable<Item<TIndex, TType, TContent>>.Instance;
         }
 
         #endregion

@@ -27,7 +27,7 @@ namespace Quest.Schema.Common.Tree.Base.Collections
 
     #region Overrides of Collection<TIndex,TType,TContent>
 
-    internal override void ChangeTypeExtension(Item<TIndex, TType, TContent> item, TType oldType)
+    internal override void ChangeTypeExtension(Item<TIndex, TType, TContent> item, TType newType)
     {
       throw new Exception("It's null collection. Operation not supported!");
     }

@@ -27,9 +27,9 @@ namespace Quest.Schema.Common.Types.Properties.Model
     void Quest.Schema.Common.Types.Interfaces.Properties.Strategy.GetHolderPropertyMethod.IPropertyCommonMainTypeWithItemTypes<TDvsr>.SetGetHolderValueMethod<
       TValue>(PropertyInfo<TValue> info, GetHolderValueDelegate<TValue> value, params int[] extensionMask)
     {
-      foreach (var irr in GetProperties(Condition, info, extensionMask))
+      foreach (var curProp in GetProperties(Condition, info, extensionMask))
       {
-        ((ICommonProperty<TDvsr, TValue, THolderContext>)irr).AddGetHolderValueMethod(value);
+        ((ICommonProperty<TDvsr, TValue, THolderContext>)curProp).AddGetHolderValueMethod(value);
       }
     }
 
@@ -37,9 +37,9 @@ namespace Quest.Schema.Common.Types.Properties.Model
       TValue>(Quest.Schema.Common.Interfaces.Declarations.Condition<TDvsr> condition,
       PropertyInfo<TValue> info, GetHolderValueDelegate<TValue> value, params int[] extensionMask)
     {
-      foreach (var irr in GetProperties(condition, info, extensionMask))
+      foreach (var curProp in GetProperties(condition, info, extensionMask))
       {
-        ((ICommonProperty<TDvsr, TValue, THolderContext>)irr).AddGetHolderValueMethod(condition, value);
+        ((ICommonProperty<TDvsr, TValue, THolderContext>)curProp).AddGetHolderValueMethod(condition, value);
       }
     }
 

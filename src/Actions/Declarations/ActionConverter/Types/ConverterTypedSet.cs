@@ -34,10 +34,10 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types
         }
         public bool TryGetObject(int index, out SavingActionPreHandlingStrategy<TConvertContext> value)
         {
-            Concrete.ItemType<THolderContext, TConvertContext> handlingStrategy;
-            if (m_set.TryGetItemType(index, out handlingStrategy))
+            Concrete.ItemType<THolderContext, TConvertContext> itemType;
+            if (m_set.TryGetItemType(index, out itemType))
             {
-                value = new SavingActionPreHandlingStrategy<TConvertContext>(handlingStrategy.HandlingStrategy);
+                value = new SavingActionPreHandlingStrategy<TConvertContext>(itemType.HandlingStrategy);
                 return true;
             }
             value = null;

@@ -16,14 +16,14 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionHierarchy.Common
 
         public CommonItemType()
         {
-            m_allowAddActionStarategies = new CommonContentCollection<TDvsr, AllowAddActionDelegate>(this, true);
+            m_allowAddActionStrategies = new CommonContentCollection<TDvsr, AllowAddActionDelegate>(this, true);
             m_hierarchyType = new CommonContentCollection<TDvsr, ActionHierarchyTypes>(this, true);
         }
 
         #endregion
         #region private fields declaration
 
-        private readonly CommonContentCollection<TDvsr, AllowAddActionDelegate> m_allowAddActionStarategies;
+        private readonly CommonContentCollection<TDvsr, AllowAddActionDelegate> m_allowAddActionStrategies;
 
         private readonly CommonContentCollection<TDvsr, ActionHierarchyTypes> m_hierarchyType;
 
@@ -39,12 +39,12 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionHierarchy.Common
 
         void ISetter<TDvsr, AllowAddActionDelegate>.SetValue(AllowAddActionDelegate value)
         {
-            m_allowAddActionStarategies.Add(Condition, value);
+            m_allowAddActionStrategies.Add(Condition, value);
         }
 
         void ISetter<TDvsr, AllowAddActionDelegate>.SetValue(Interfaces.Declarations.Condition<TDvsr> condition, AllowAddActionDelegate value)
         {
-            m_allowAddActionStarategies.Add(condition, value);
+            m_allowAddActionStrategies.Add(condition, value);
         }
 
         #endregion
@@ -70,7 +70,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionHierarchy.Common
             TDvsr[] divisors)
         {
             base.CustomInitialize(concreteObj, context, divisors);
-            concreteObj.SetAllowAddActionStrategy(m_allowAddActionStarategies.GetFirstConcreteForDivisor(divisors));
+            concreteObj.SetAllowAddActionStrategy(m_allowAddActionStrategies.GetFirstConcreteForDivisor(divisors));
             concreteObj.SetHierarchyType(m_hierarchyType.GetFirstConcreteForDivisor(divisors));
         }
 

@@ -18,11 +18,11 @@ namespace Quest.Schema.Common.Actions.Declarations.Base.Common
     where TIProperty : IPropertyDeclaration<THolderContext>
     where THolderContext : PropertyHolderContextBase
   {
-    private readonly CommonContentCollection<TDvsr, TChildrenStrategy> m_childrenStartegies;
+    private readonly CommonContentCollection<TDvsr, TChildrenStrategy> m_childrenStrategies;
 
     public CommonItemType()
     {
-      m_childrenStartegies = new CommonContentCollection<TDvsr, TChildrenStrategy>(this, true);
+      m_childrenStrategies = new CommonContentCollection<TDvsr, TChildrenStrategy>(this, true);
     }
 
     internal void SetChildrenStrategy(TChildrenStrategy childrenStrategy)
@@ -32,7 +32,7 @@ namespace Quest.Schema.Common.Actions.Declarations.Base.Common
         throw new ArgumentNullException(nameof(childrenStrategy));
       }
 
-      m_childrenStartegies.Add(Condition, childrenStrategy);
+      m_childrenStrategies.Add(Condition, childrenStrategy);
     }
 
     internal void SetChildrenStrategy(Condition<TDvsr> condition, TChildrenStrategy childrenStrategy)
@@ -42,14 +42,14 @@ namespace Quest.Schema.Common.Actions.Declarations.Base.Common
         throw new ArgumentNullException(nameof(childrenStrategy));
       }
 
-      m_childrenStartegies.Add(condition, childrenStrategy);
+      m_childrenStrategies.Add(condition, childrenStrategy);
     }
 
     protected override void CustomInitialize(ItemType<TIProperty, THolderContext, TChildrenStrategy> concreteObj, ItemTypeContext<IPropertyMainType<TIProperty>, BaseActionContext> context, TDvsr[] divisors)
     {
       base.CustomInitialize(concreteObj, context, divisors);
 
-      concreteObj.InitializeChildrenStrategy(m_childrenStartegies.GetFirstConcreteForDivisor(divisors));
+      concreteObj.InitializeChildrenStrategy(m_childrenStrategies.GetFirstConcreteForDivisor(divisors));
     }
   }
 }

@@ -50,11 +50,11 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Condition
 		/// <exception cref="System.ApplicationException"></exception>
 		public string GetValue(SearchLevels<string> levels, ExistsConditionContext context)
 		{
-			var name = levels.Count - m_nameShift;
+			var levelIndex = levels.Count - m_nameShift;
 			string str = null;
-			if (name >= 0)
+			if (levelIndex >= 0)
 			{
-				 str = levels[name].Index;
+				 str = levels[levelIndex].Index;
 			}
 			if (!string.IsNullOrEmpty(str))
 			{
@@ -69,7 +69,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Condition
 			}
 			if (string.IsNullOrEmpty(str) && HasFlag(m_modifier, FormatPlaceModifiers.Required))
 			{
-				throw new ApplicationException(string.Format("Required name missed in {0} on inde {1}", levels, name));
+				throw new ApplicationException(string.Format("Required name missed in {0} on inde {1}", levels, levelIndex));
 			}
 			if (HasFlag(m_modifier, FormatPlaceModifiers.DotAfterName))
 			{

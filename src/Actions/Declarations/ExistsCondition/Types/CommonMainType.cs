@@ -24,16 +24,16 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Types
 
         public void SetValue(string value, params int[] itemTypeMasks)
         {
-            var condition = value == "##NOT_SUPPORTED##" ? ConditionHolder.NotSupported : new StandardConditionHolder(value);
-            foreach (ISetter<TDvsr, ConditionHolder> translate in GetItemTypesByMask(Condition, itemTypeMasks))
-                translate.SetValue(condition);
+            var holder = value == ExistsConditionDeclarationsBase.ConditionNotSupported ? ConditionHolder.NotSupported : new StandardConditionHolder(value);
+            foreach (ISetter<TDvsr, ConditionHolder> item in GetItemTypesByMask(Condition, itemTypeMasks))
+                item.SetValue(holder);
         }
 
         void ISetterWithItemTypes<TDvsr, string>.SetValue(Quest.Schema.Common.Interfaces.Declarations.Condition<TDvsr> condition, string value, params int[] itemTypeExtensionMasks)
         {
-            var c = value == "##NOT_SUPPORTED##" ? ConditionHolder.NotSupported : new StandardConditionHolder(value);
-            foreach (ISetter<TDvsr, ConditionHolder> translate in GetItemTypesByMask(condition, itemTypeExtensionMasks))
-                translate.SetValue(condition, c);
+            var holder = value == ExistsConditionDeclarationsBase.ConditionNotSupported ? ConditionHolder.NotSupported : new StandardConditionHolder(value);
+            foreach (ISetter<TDvsr, ConditionHolder> item in GetItemTypesByMask(condition, itemTypeExtensionMasks))
+                item.SetValue(condition, holder);
         }
         #endregion
 
@@ -41,14 +41,14 @@ namespace Quest.Schema.Common.Actions.Declarations.ExistsCondition.Types
 
         public void SetValue(ConditionHolder value, params int[] itemTypeMasks)
         {
-            foreach (ISetter<TDvsr, ConditionHolder> translate in GetItemTypesByMask(Condition, itemTypeMasks))
-                translate.SetValue(value);
+            foreach (ISetter<TDvsr, ConditionHolder> item in GetItemTypesByMask(Condition, itemTypeMasks))
+                item.SetValue(value);
         }
 
         void ISetterWithItemTypes<TDvsr, ConditionHolder>.SetValue(Quest.Schema.Common.Interfaces.Declarations.Condition<TDvsr> condition, ConditionHolder value, params int[] itemTypeExtensionMasks)
         {
-            foreach (ISetter<TDvsr, ConditionHolder> translate in GetItemTypesByMask(condition, itemTypeExtensionMasks))
-                translate.SetValue(condition, value);
+            foreach (ISetter<TDvsr, ConditionHolder> item in GetItemTypesByMask(condition, itemTypeExtensionMasks))
+                item.SetValue(condition, value);
         }
 
         #endregion

@@ -12,30 +12,30 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types.Common
 		ISetter<TDvsr, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext>>
 		where THolderContext : Interfaces.ObjectProperties.PropertyHolderContextBase
 	{
-		private readonly CommonContentCollection<TDvsr, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext>> m_handlingStarategies;
+		private readonly CommonContentCollection<TDvsr, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext>> m_handlingStrategies;
 
 		public CommonItemType()
 		{
-			m_handlingStarategies = new CommonContentCollection<TDvsr, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext>>(this, true);
+			m_handlingStrategies = new CommonContentCollection<TDvsr, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext>>(this, true);
 		}
 
 		#region Члены ISetter<TDvsr,SavingActionPreHandlingTypedStrategy<THolderContext,TConvertContext>>
 
 		void ISetter<TDvsr, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext>>.SetValue(SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext> value)
 		{
-			m_handlingStarategies.Add(value);
+			m_handlingStrategies.Add(value);
 		}
 
 		void ISetter<TDvsr, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext>>.SetValue(Interfaces.Declarations.Condition<TDvsr> condition, SavingActionPreHandlingTypedStrategy<THolderContext, TConvertContext> value)
 		{
-			m_handlingStarategies.Add(condition, value);
+			m_handlingStrategies.Add(condition, value);
 		}
 		#endregion
 
 		protected override void CustomInitialize(Concrete.ItemType<THolderContext, TConvertContext> concreteObj, Quest.Schema.Common.Types.WithItemTypes.ItemTypeContext<IPropertyMainType<IProperty<THolderContext, TConvertContext>>, NullContext> context, TDvsr[] divisors)
 		{
 			base.CustomInitialize(concreteObj, context, divisors);
-			concreteObj.SetHandlingStrategy(m_handlingStarategies.GetFirstConcreteForDivisor(divisors));
+			concreteObj.SetHandlingStrategy(m_handlingStrategies.GetFirstConcreteForDivisor(divisors));
 		}
 
 	}

@@ -42,7 +42,7 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionConverter.Types.Concret
             return PropertyContextStates.All;
         }
 
-        internal void SetMoveMethod(SavingActionPropertyPreHandling<TValue, TConvertContext> method)
+        internal void SetConvertMethod(SavingActionPropertyPreHandling<TValue, TConvertContext> method)
         {
             m_convertStrategy = method ?? new SavingActionPropertyPreHandling<TValue, TConvertContext>(HandlingPropertyStrategies<TConvertContext>.Default<TValue>);
         }

@@ -75,9 +75,9 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen.Types.Common
 		protected override void CustomInitialize(Concrete.ItemType<THolderContext, TGenerationContext> concreteObj, Quest.Schema.Common.Types.WithItemTypes.ItemTypeContext<IPropertyMainType<IProperty<THolderContext, TGenerationContext>>, NullContext> context, TDvsr[] divisors)
 		{
 			base.CustomInitialize(concreteObj, context, divisors);
-			concreteObj.SetCheckStrategies(m_nameStrategies.GetFirstConcreteForDivisor(divisors));
-			concreteObj.SetPostHanding(m_postHandlingStrategies.GetFirstConcreteForDivisor(divisors));
-			concreteObj.SetGenerateActionStarategy(m_generateActionStrategies.GetFirstConcreteForDivisor(divisors));
+			concreteObj.SetNameStrategy(m_nameStrategies.GetFirstConcreteForDivisor(divisors));
+			concreteObj.SetPostHandling(m_postHandlingStrategies.GetFirstConcreteForDivisor(divisors));
+			concreteObj.SetGenerateActionStrategy(m_generateActionStrategies.GetFirstConcreteForDivisor(divisors));
 			concreteObj.SetChildrenWorkers(m_childrenWorkers.GetConcreteForDivisor(divisors));
 		}
 	}

@@ -81,15 +81,15 @@ namespace Quest.Schema.Common.Actions.Declarations.ActionGen.Types.Concrete
 		#endregion
 
 		#region Configuraion Methods
-        internal void SetCheckStrategies(ActionObjNameDelegate<TGenerationContext> method)
+        internal void SetNameStrategy(ActionObjNameDelegate<TGenerationContext> method)
 		{
             m_nameStrategy = method ?? new ActionObjNameDelegate<TGenerationContext>(ActionObjNamingStrategies<TGenerationContext>.Default);
 		}
-		internal void SetPostHanding(PostActionHandlingDelegate<TGenerationContext> method)
+		internal void SetPostHandling(PostActionHandlingDelegate<TGenerationContext> method)
 		{
             m_postHandlingStrategy = method ?? new PostActionHandlingDelegate<TGenerationContext>(PostHandlingStrategies<TGenerationContext>.Default);
 		}
-        internal void SetGenerateActionStarategy(GenerateActionDelegate<THolderContext, TGenerationContext> method)
+        internal void SetGenerateActionStrategy(GenerateActionDelegate<THolderContext, TGenerationContext> method)
         {
             m_generateActionStrategy = method ?? new GenerateActionDelegate<THolderContext, TGenerationContext>(GenerateActionStrategies<THolderContext, TGenerationContext>.Default);
         }
